@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class KillEnemyByTag : MonoBehaviour {
+    
+    enum NPCText {
+        Fish_Clown, 
+        Eel, 
+        Garfish, 
+        Gruper, 
+        Tuna, 
+        Turtle, 
+        Shark, 
+        Whale, 
+        Orca
+    }
+    NPCText type;
+    int rand;
+
+    public GameObject gameParent;
+    
+    static KillEnemyByTag instance;
+
+    public static KillEnemyByTag Instance {
+        get { if (instance == null)
+                instance = FindObjectOfType<KillEnemyByTag>();
+            return instance; }
+    }
+
+    private void OnEnable() {
+        if (gameParent.active == true)
+        {
+            // Random.Range with ints excludes the upper bound: rand is 1 or 2 and type is any of
+            // the first eight entries, never Orca.
+            rand = Random.Range(1, 3);
+            type = (NPCText)Random.Range(0, 8);
+            // Overwrites the first key and count of the current task with the randomly chosen
+            // target.
+            TaskController.Instance.checkThisShit = true;
+            TaskController.Instance.current_task.task_keys_values[0].task_key = type.ToString();
+            TaskController.Instance.current_task.task_keys_values[0].value = rand;
+        }
+    }
+
+    public void EndQuest()
+    {
+        gameParent.SetActive(false);
+        // Writes into task 41 by fixed index, so the tasks list must hold at least 42 entries.
+        TaskController.Instance.tasks[41].task_keys_values[0].value = rand;
+    }
+}

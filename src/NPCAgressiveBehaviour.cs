@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+
+public class NPCAgressiveBehaviour : NPCBehaviour {
+    public float agrro_range_sqr;
+    IEnumerator cr_Check() {
+        var wfs = new WaitForSeconds(1f);
+        var player = PlayerController.Instance;
+        while (true) {
+            yield return wfs;
+            // Once a second the NPC switches state by squared distance, so the range field holds
+            // the squared radius.
+            if (Vector3.SqrMagnitude(player.position - transform.position) < agrro_range_sqr) {
+                ToBattleState();
+            } else {
+                ToSimpleState();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Hides the base Init; the check only starts when called through this type.
+    /// </summary>
+    new public void Init() {
+        base.Init();
+        StartCoroutine(cr_Check());
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RandomObjectsToShow : MonoBehaviour 
+{
+    int rnd1;
+    public GameObject gameParent;
+    public List<GameObject> list = new List<GameObject>();
+    private Task task;
+    /// <summary>
+    /// This property finds and returns a RandomObjectsToReach instance, not this type.
+    /// </summary>
+    private static RandomObjectsToReach instance;
+    /// <summary>
+    /// This field hides Component.gameObject, so in this class gameObject refers to the assigned
+    /// object, not the object itself.
+    /// </summary>
+    public GameObject gameObject;
+    public static RandomObjectsToReach Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = FindObjectOfType<RandomObjectsToReach>();
+            }
+            return instance;
+        }
+    }
+    private void OnEnable()
+    {
+        if (gameParent.active)
+        {
+            task = TaskController.Instance.current_task;
+            rnd1 = UnityEngine.Random.Range(0, list.Count);
+            list[rnd1].SetActive(true);
+            task.point = list[rnd1].transform;
+            task.radius = 20;
+
+            // The extra object is placed 5 units above and 10 units behind the player along world
+            // z.
+            gameObject.transform.position = MainConroller.Instance.player.transform.position + new Vector3(0, 5, -10);
+            gameObject.SetActive(true);
+        }
+    }
+
+    public void EndQuest()
+    {
+        gameParent.SetActive(false);
+        list[rnd1].SetActive(false);
+        gameObject.SetActive(false);
+    }
+}

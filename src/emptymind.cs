@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class emptymind : MonoBehaviour
+{
+
+    private void Start()
+    {
+        // Runs once when this object starts.
+        TaskController.Instance.setCheckTS(false);
+    }
+}
