@@ -266,6 +266,9 @@ public class BotController : MonoBehaviour {
 		if (OnEated != null) {
 			OnEated(node.NPC);
 		}
+		if (OnEatedListner != null && node.NPC != null) {
+			OnEatedListner(node.NPC);
+		}
 	}
 	void OnNPCDestroy(NPCBehaviour sender)
 	{

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using System.Collections;
-using UnityStandardAssets.Utility;
 
 /// <summary>
 /// Menu scene: builds level buttons in pages of CountInGroup and unlocks them from saved progress.
@@ -195,6 +194,12 @@ public class MenuController : MonoBehaviour
     public void Quit()
     {
         Application.Quit();
+    }
+
+    void OnApplicationQuit()
+    {
+        // Gold won in the menu (daily reward, wheel, achievements) is kept as the game scene keeps it.
+        StaticData.Save();
     }
 
     internal void tickedDay()

@@ -73,11 +73,12 @@ public class NPCBehaviour : Food {
 	public  void Init(){
 		trans.rotation = Quaternion.identity;
 		hp = max_hp;
+		enable_to_eat = false;
 		player = PlayerController.Instance;
 		water_level = PlayerController.Instance.water_level;
         if (anim_ref!=null)
         {
-            anim_ref.Init(Attack);
+            anim_ref.Init(new System.Action[] { Attack });
         }
         if (indicator!=null){
             indicator.Init();
@@ -472,9 +473,13 @@ public class NPCBehaviour : Food {
             Sounder.Instance.Play(attack_snd);
         }
 
-        // battleProgress is reported only when this blow killed the enemy and both sides of
-        // NPCBattle1.Instance still have members.
-        if (NPCBattle1.Instance.side1.Count != 0 && NPCBattle1.Instance.side2.Count != 0 && target.GetComponentInParent<NPCBehaviour>().hp <= 0)
+        // battleProgress is reported only when this blow killed the enemy and both sides of the
+        // battle this creature fights in (curBattle1 or curBattle) still have members.
+        if (curBattle1 != null && curBattle1.side1.Count != 0 && curBattle1.side2.Count != 0 && target.GetComponentInParent<NPCBehaviour>().hp <= 0)
+        {
+            curBattle1.battleProgress(this, battleSide);
+        }
+        else if (curBattle1 == null && curBattle.side1.Count != 0 && curBattle.side2.Count != 0 && target.GetComponentInParent<NPCBehaviour>().hp <= 0)
         {
             curBattle.battleProgress(this, battleSide);
         }

@@ -8,22 +8,19 @@ public class RandomObjectsToShow : MonoBehaviour
     public GameObject gameParent;
     public List<GameObject> list = new List<GameObject>();
     private Task task;
-    /// <summary>
-    /// This property finds and returns a RandomObjectsToReach instance, not this type.
-    /// </summary>
-    private static RandomObjectsToReach instance;
+    private static RandomObjectsToShow instance;
     /// <summary>
     /// This field hides Component.gameObject, so in this class gameObject refers to the assigned
     /// object, not the object itself.
     /// </summary>
     public GameObject gameObject;
-    public static RandomObjectsToReach Instance
+    public static RandomObjectsToShow Instance
     {
         get
         {
             if (instance == null)
             {
-                instance = FindObjectOfType<RandomObjectsToReach>();
+                instance = FindObjectOfType<RandomObjectsToShow>();
             }
             return instance;
         }

@@ -448,6 +448,12 @@ public class TaskController : MonoBehaviour
                     }
                 }
             }
+            else if (current_task.action_req == TaskAction.Bring && trigger.gameObject == FollowNPC)
+            {
+                // Let go first, so another collider of the follower cannot complete it again.
+                FollowNPC = null;
+                CompleteMission();
+            }
         }
     }
 

@@ -37,5 +37,6 @@ public class TestUI : MonoBehaviour
 
     public void Win()
     {
+        MainConroller.Instance.task_controller.CompleteMission();
     }
 }

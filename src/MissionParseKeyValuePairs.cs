@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour.
+/// </summary>
+public class MissionParseKeyValuePairs : MonoBehaviour
+{
+}

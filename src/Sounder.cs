@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the sound effects by clip name through one AudioSource.
+/// </summary>
+public class Sounder : MonoBehaviour
+{
+    public static Sounder Instance;
+    public AudioSource source;
+    public AudioClip[] clips;
+
+    void Awake()
+    {
+        Instance = this;
+        if (source == null)
+        {
+            source = GetComponent<AudioSource>();
+        }
+    }
+
+    /// <summary>
+    /// Plays the clip of that name once; an empty or unknown name plays nothing.
+    /// </summary>
+    public void Play(string clipName)
+    {
+        if (string.IsNullOrEmpty(clipName))
+        {
+            return;
+        }
+        foreach (var clip in clips)
+        {
+            if (clip != null && clip.name == clipName)
+            {
+                source.PlayOneShot(clip);
+                return;
+            }
+        }
+    }
+}
