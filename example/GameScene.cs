@@ -9,7 +9,7 @@ using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// The "Game" scene as the Unity scene would hold it: the world, the player, the creature pool,
-/// the missions and the HUD. The water surface is at y 0, the seabed at y -16; the player starts
+/// the missions and the HUD. The water surface is at y 0, the seabed at y -11; the player starts
 /// at (0, -5, 0) facing +z.
 /// </summary>
 public static class GameScene
@@ -56,7 +56,7 @@ public static class GameScene
         surface.size = new Vector3(4000, 0.1f, 4000);
         surface.isTrigger = true;
         main.water = water.transform;
-        Kit.Go("Seabed", null, new Vector3(0, -16.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(4000, 1, 4000);
+        Kit.Go("Seabed", null, new Vector3(0, -11.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(4000, 1, 4000);
         Kit.Go("Sky").tag = "AboveWater";
         Kit.Go("Bubbles").tag = "UnderWater";
         var villages = Kit.Go("Willages");
@@ -139,6 +139,7 @@ public static class GameScene
         var pausePanel = Kit.Ui("PausePanel", canvas, false);
         Kit.Btn("Pause", canvas, () => main.Pause(), () => pausePanel.SetActive(true));
         Kit.Btn("Resume", pausePanel.transform, () => main.Play(true), () => pausePanel.SetActive(false));
+        Kit.Btn("Menu", pausePanel.transform, main.Menu);
 
         var debug = Kit.Ui("Debug", canvas).AddComponent<TestUI>();
         Kit.Btn("LevelUp", debug.transform, debug.GetMaxLevel);
@@ -337,7 +338,7 @@ public static class GameScene
         npc.reward = kind.reward;
         npc.agressive = aggressive;
         npc.coward = kind.coward;
-        npc.distanceAgressive = 400;
+        npc.distanceAgressive = kind.key == "SecretDragon" ? 2500 : 400;
         npc.mobility = 0.5f;
         npc.rotation_speed = 2;
         npc.walk_speed = 3;
@@ -345,7 +346,7 @@ public static class GameScene
         npc.max_state_time = 5;
         npc.dash_speed = 8;
         npc.attack_cd = 1.5f;
-        npc.attack_range = 6;
+        npc.attack_range = 8;
         npc.calm_down_distance = 60;
         npc.dead_timer = 5;
         npc.rotateOnDeath = 180;
@@ -389,7 +390,12 @@ public static class GameScene
         bots.keys = new[] { "Plankton", "Plankton", "Plankton", "Fish_Clown", "Fish_Clown", "Tuna", "Tuna", "Garfish", "Gruper", "Turtle", "Whale", "Eel", "Shark", "SecretDragon" };
         var radar = Kit.Img("Radar", canvas).gameObject.AddComponent<Radar>();
         radar.pull = main.pull.gameObject;
-        for (int i = 0; i < 41; i++) Kit.Img(i == 0 ? "RadarPlayer" : "Dot" + i, radar.transform);
+        radar.questBots = Kit.Go("QuestBots");
+        foreach (var resident in new[] { ("Whale", new Vector3(-30, -8, 40)), ("Turtle", new Vector3(35, -10, -20)), ("Gruper", new Vector3(0, -12, -45)) })
+        {
+            Creature(KindOf(resident.Item1), radar.questBots.transform, resident.Item2, false).gameObject.AddComponent<ConfineBot>();
+        }
+        for (int i = 0; i < 41; i++) Kit.Img(i == 0 ? "RadarPlayer" : "Dot" + i, radar.transform).color = Color.clear;
     }
 
     // ---- allies -----------------------------------------------------------------------------------

@@ -57,11 +57,11 @@ public class Host
                     return;
                 }
                 Input.PressKey(key);
-                Engine.Frame();
+                Frame();
                 break;
             case "click":
                 Input.Click();
-                Engine.Frame();
+                Frame();
                 break;
             case "wait":
                 if (!Number(arg, out x) || x < 0)
@@ -84,6 +84,14 @@ public class Host
                 Console.WriteLine("Unknown command: " + parts[0] + ". " + Usage);
                 break;
         }
+    }
+
+    /// <summary>One frame; when it made a new scene, that scene's first frame too, as a user sees it drawn.</summary>
+    static void Frame()
+    {
+        int loads = Engine.SceneLoads;
+        Engine.Frame();
+        if (Engine.SceneLoads != loads) Engine.Frame();
     }
 
     static bool Number(string s, out float value)
@@ -120,7 +128,7 @@ public class Host
             Console.WriteLine("The button " + name + " cannot be pressed now");
             return;
         }
-        Engine.Frame();
+        Frame();
     }
 
     static void Height(string arg)
@@ -172,7 +180,7 @@ public class Host
                 {
                     Debug.LogException(e);
                 }
-                Engine.Frame();
+                Frame();
                 return;
             }
         }

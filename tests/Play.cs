@@ -12,8 +12,9 @@ using System.Text.RegularExpressions;
 /// </summary>
 public sealed class Play : IDisposable
 {
-    const string Sync = "wait 0";
+    const string Sync = "wait 0.000";
     readonly Process process;
+    bool done;
     public readonly StringBuilder Log = new StringBuilder();
 
     public Play(string prefs = null, int seed = 7)
@@ -26,7 +27,6 @@ public sealed class Play : IDisposable
             RedirectStandardOutput = true,
         };
         process = Process.Start(info);
-        Do(Sync);
     }
 
     public string Prefs { get; private set; }
@@ -43,9 +43,16 @@ public sealed class Play : IDisposable
         var text = new StringBuilder();
         foreach (var command in commands)
         {
-            process.StandardInput.WriteLine(command);
-            process.StandardInput.WriteLine(Sync);
-            process.StandardInput.Flush();
+            try
+            {
+                process.StandardInput.WriteLine(command);
+                process.StandardInput.WriteLine(Sync);
+                process.StandardInput.Flush();
+            }
+            catch (IOException)
+            {
+                break; // the game has quit
+            }
             string line;
             while ((line = process.StandardOutput.ReadLine()) != null && line != "> " + Sync) text.AppendLine(line);
         }
@@ -87,7 +94,15 @@ public sealed class Play : IDisposable
     /// <summary>Ends the run as end of input does (quit and save) and returns the whole log.</summary>
     public void Dispose()
     {
-        process.StandardInput.Close();
+        if (done) return;
+        done = true;
+        try
+        {
+            process.StandardInput.Close();
+        }
+        catch (IOException)
+        {
+        }
         Log.Append(process.StandardOutput.ReadToEnd());
         process.WaitForExit(60000);
         process.Dispose();

@@ -31,6 +31,9 @@ namespace UnityEngine
         /// <summary>The name of the scene made last.</summary>
         public static string SceneName { get; private set; }
 
+        /// <summary>How many scenes have been made so far.</summary>
+        public static int SceneLoads { get; private set; }
+
         /// <summary>Set once Application.Quit has run: the host ends the run.</summary>
         public static bool QuitRequested { get; private set; }
 
@@ -51,6 +54,7 @@ namespace UnityEngine
             foreach (var go in gameObjects.Where(g => g.transform.parentValue == null && !g.keepOnLoad).ToList()) DestroyNow(go);
             Compact();
             SceneName = name;
+            SceneLoads++;
             building = true;
             built.Clear();
             try { build(); }
