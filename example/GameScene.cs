@@ -133,12 +133,11 @@ public static class GameScene
         map.map_camera = Kit.Go("MapCamera");
         map.map_camera.AddComponent<Camera>();
         map.map_camera.SetActive(false);
-        Kit.Btn("OpenMap", canvas, () => map.gameObject.SetActive(true));
-        Kit.Btn("CloseMap", map.transform, () => map.gameObject.SetActive(false));
+        Kit.Btn("Map", canvas, () => map.gameObject.SetActive(!map.gameObject.activeSelf));
 
         var pausePanel = Kit.Ui("PausePanel", canvas, false);
         Kit.Btn("Pause", canvas, () => main.Pause(), () => pausePanel.SetActive(true));
-        Kit.Btn("Resume", pausePanel.transform, () => main.Play(true), () => pausePanel.SetActive(false));
+        Kit.Btn("Play", pausePanel.transform, () => main.Play(true), () => pausePanel.SetActive(false));
         Kit.Btn("Menu", pausePanel.transform, main.Menu);
 
         var debug = Kit.Ui("Debug", canvas).AddComponent<TestUI>();

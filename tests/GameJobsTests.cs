@@ -292,9 +292,8 @@ public class GameJobsTests
             var o = play.Do("show");
             Assert.Contains("View: underwater", o);
             Assert.Contains("Radar: yellow dot", o);
-            Assert.Contains("View: clear", o = play.Do("tap OpenMap", "show"));
-            Assert.Contains("[CloseMap]", o);
-            Assert.Contains("View: underwater", play.Do("tap CloseMap", "show"));
+            Assert.Contains("View: clear", play.Do("tap Map", "show"));
+            Assert.Contains("View: underwater", play.Do("tap Map", "show"));
         }
     }
 
@@ -307,7 +306,7 @@ public class GameJobsTests
             var o = play.Do("tap Pause", "stick 0 1", "wait 1", "show");
             Assert.Contains("(paused)", o);
             Assert.Contains("Player at x 0, y -5, z 0", o);
-            o = play.Do("tap Resume", "stick 0 0", "wait 5", "show");
+            o = play.Do("tap Play", "stick 0 0", "wait 5", "show");
             Assert.DoesNotContain("(paused)", o);
             Assert.DoesNotContain("PopupText:", o);
         }

@@ -1,0 +1,86 @@
+using System.Linq;
+using UnityEngine;
+using VALRABEX.Plugins.Rewards;
+using Xunit;
+
+/// <summary>The rules the jobs rest on, in the project's own classes and the start's commands.</summary>
+[Collection("PlayerPrefs")]
+public class RulesTests
+{
+    [Fact]
+    public void StatsStayBetweenZeroAndTheirMaximumAndReportEveryChange()
+    {
+        var stats = new PlayerStats(100, 100, 100);
+        int reports = 0;
+        stats.OnValueChanged += (type, value) => reports++;
+        stats[StatType.health] -= 130;
+        Assert.Equal(0, stats[StatType.health]);
+        stats.AddValue(StatType.health, 150);
+        Assert.Equal(100, stats[StatType.health]);
+        stats.Decriment(StatType.hunger);
+        stats.Incriment(StatType.hunger);
+        stats.Incriment(StatType.hunger);
+        Assert.Equal(100, stats[StatType.hunger]);
+        // An upgrade raises the maximum first, so the new value is not clamped to the old one.
+        stats.SetMaxValue(StatType.energy, 120);
+        stats[StatType.energy] = 120;
+        Assert.Equal(120, stats.GetCurrentValue(StatType.energy));
+        Assert.Equal(6, reports);
+    }
+
+    [Fact]
+    public void WheelPicksSlotsByTheirChancesAndPaysTheirCoins()
+    {
+        var setup = ScriptableObject.CreateInstance<SpinWheelSetup>();
+        setup.rewardsList = new[] { new RewardItem { count = 500, chance = 0 }, new RewardItem { count = 0, chance = 0 }, new RewardItem { count = 50, chance = 10 } };
+        Assert.All(Enumerable.Range(0, 50), i => Assert.Equal(2, setup.GetRandItem()));
+        Assert.Equal(50, setup.GetReward(2));
+        setup.rewardsList[2].chance = 0;
+        Assert.Equal(0, setup.GetRandItem());
+        setup.useChances = false;
+        Assert.Equal(new[] { 0, 1, 2 }, Enumerable.Range(0, 300).Select(i => setup.GetRandItem()).Distinct().OrderBy(i => i));
+    }
+
+    [Fact]
+    public void MissionsParseIntoTasksWithTheirKeysCountsAndPoints()
+    {
+        Engine.Reset();
+        var points = new GameObject("MissionPoints").AddComponent<MissionaPoints>();
+        foreach (var n in new[] { "Point1", "Point2", "Point3" }) new GameObject(n).transform.SetParent(points.transform);
+        var underwater = new GameObject("UnderWaterPoint");
+        var tasks = new GameObject("Task").AddComponent<TaskController>();
+        tasks.MP = points;
+        tasks.Mission = new TextAsset("Eat,Tuna x3,Point1\nReach,2,Point3\n\nKill,Shark,Point3\n");
+        tasks.ParseMissions();
+        tasks.SetReward();
+        Assert.Equal(new[] { "[0] Survive!", "[1] Eat Tuna x3 Point1", "[2] Reach 2 Point3", "[3] Kill Shark Point3" }, tasks.tasks.Select(t => t.description));
+        Assert.Equal(new[] { 0, 100, 200, 300 }, tasks.tasks.Select(t => t.reward));
+        var eat = tasks.tasks[1];
+        Assert.Equal(TaskAction.Eat, eat.action_req);
+        Assert.Equal(("Tuna", 3), (eat.task_keys_values[0].task_key, eat.task_keys_values[0].value));
+        Assert.Equal("Point1", eat.point.name);
+        Assert.Same(underwater.transform, tasks.tasks[2].point);
+        Assert.Equal(0, tasks.tasks[3].TotalReq);
+        // A copy shares its key pairs with the template, and a zone needs a point and a radius.
+        var copy = eat.Copy();
+        copy.task_keys_values[0].value--;
+        Assert.Equal(2, eat.TotalReq);
+        Assert.False(copy.ZoneReq);
+        copy.radius = 5;
+        Assert.True(copy.ZoneReq);
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void TheStartSaysWhyACommandCannotBeCarriedOutAndGoesOn()
+    {
+        var o = Play.Run(Play.NewPlayer(), "fly", "tap Nowhere", "tap Spin", "tap Level2", "stick 1", "height 1", "key Banana", "wait soon",
+            "menu Menu Nothing", "menu Menu Clear", "show");
+        foreach (var said in new[] { "Unknown command: fly", "No button named Nowhere", "The button Spin is not on screen", "The button Level2 is not on screen",
+            "stick needs two numbers", "No height slider on screen", "Unknown key: Banana", "wait needs a number", "No menu item 'Nothing' on an object named Menu" })
+        {
+            Assert.Contains(said, o);
+        }
+        Assert.Contains("Scene: Menu", o);
+    }
+}
