@@ -40,12 +40,8 @@ public static class GameScene
         Allies();
         Missions();
         Screens();
+        // The achievements are the menu's GameDataContainer, kept across scenes.
         Kit.Add<AchievementController>("Achievements");
-        if (GameDataContainer.Instance == null)
-        {
-            // Only when the game is started without the menu, which makes the kept one.
-            Kit.Add<GameDataContainer>("GameData").achievements = ScriptableObject.CreateInstance<AchievementsData>();
-        }
     }
 
     static void World()

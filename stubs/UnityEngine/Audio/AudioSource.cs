@@ -16,9 +16,6 @@ namespace UnityEngine
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
         public bool mute { get { return m_Mute; } set { m_Mute = value; } }
 
-        /// <summary>Playing from Play until Stop (clips have no length here), and only while enabled and active.</summary>
-        public bool isPlaying { get { return playing && isActiveAndEnabled; } }
-
         public void Play() { playing = isActiveAndEnabled && m_Clip != null; }
 
         public void Stop() { playing = false; }

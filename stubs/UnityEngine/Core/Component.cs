@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour: a part of a GameObject; a
 // Behaviour can be enabled and disabled, which sends OnEnable and OnDisable to scripts.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -18,14 +16,11 @@ namespace UnityEngine
         public bool CompareTag(string t) { return gameObjectValue.tag == t; }
 
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { gameObjectValue.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

@@ -16,8 +16,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, new Type[0]) { }
 
         public GameObject(string name, params Type[] components)
@@ -90,11 +88,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        }
-
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -127,8 +120,6 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null); }
-
-        public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value); }
 
         /// <summary>A name, or a path of names from a root ("Willages/North"); active objects only.</summary>
         public static GameObject Find(string name)

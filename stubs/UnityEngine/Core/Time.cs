@@ -8,7 +8,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; internal set; }
         public static float deltaTime { get { return FrameLength * timeScale; } }
         public static float unscaledDeltaTime { get { return FrameLength; } }

@@ -31,17 +31,6 @@ namespace UnityEngine
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
             new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 
-        // Adds a key in time order and returns its index.
-        public int AddKey(float time, float value)
-        {
-            var list = new System.Collections.Generic.List<Keyframe>(m_Keys ?? new Keyframe[0]);
-            int i = 0;
-            while (i < list.Count && list[i].time <= time) i++;
-            list.Insert(i, new Keyframe(time, value));
-            m_Keys = list.ToArray();
-            return i;
-        }
-
         public float Evaluate(float time)
         {
             var k = m_Keys;

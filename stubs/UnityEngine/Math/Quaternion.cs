@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Quaternion: a rotation (x, y, z, w) with Unity's Euler order (Z, then X, then Y) in a left-handed, +z forward, +y up space.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -67,15 +66,6 @@ namespace UnityEngine
             return r >= 360f ? 0f : r;
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            Vector3 n = axis.normalized;
-            if (n.sqrMagnitude == 0f) return identity;
-            double h = angle * Mathf.Deg2Rad * 0.5;
-            float s = (float)Math.Sin(h);
-            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(h));
-        }
-
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
         // Rotation taking (0,0,1) to forward and (0,1,0) as close as possible to up; zero forward gives identity.
@@ -134,13 +124,6 @@ namespace UnityEngine
 
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-        // Angle in degrees between two rotations.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return d > 1f - 1e-6f ? 0f : (float)(Math.Acos(d) * 2.0 * 180.0 / Math.PI);
-        }
-
         // Spherical interpolation along the shorter arc, t clamped to 0..1.
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
@@ -171,8 +154,6 @@ namespace UnityEngine
             }
         }
 
-        public void Normalize() { this = normalized; }
-
         // Hamilton product: (a * b) rotates by b first, then by a.
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -199,8 +180,5 @@ namespace UnityEngine
         public bool Equals(Quaternion o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w);
         public override bool Equals(object obj) => obj is Quaternion q && Equals(q);
         public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture,
-            "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
     }
 }

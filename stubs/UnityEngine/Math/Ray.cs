@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Ray: a half-line from origin along a normalized direction.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -19,8 +18,5 @@ namespace UnityEngine
         public Vector3 direction { get => m_Direction; set => m_Direction = value.normalized; }
 
         public Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture,
-            "Origin: {0}, Dir: {1}", m_Origin, m_Direction);
     }
 }

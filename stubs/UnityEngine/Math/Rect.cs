@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Rect: a 2D rectangle given by its corner (x, y) and size.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -16,13 +15,5 @@ namespace UnityEngine
         {
             m_XMin = x; m_YMin = y; m_Width = width; m_Height = height;
         }
-
-        public float x { get => m_XMin; set => m_XMin = value; }
-        public float y { get => m_YMin; set => m_YMin = value; }
-        public float width { get => m_Width; set => m_Width = value; }
-        public float height { get => m_Height; set => m_Height = value; }
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture,
-            "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
     }
 }

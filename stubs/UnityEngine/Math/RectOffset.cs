@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.RectOffset: left, right, top and bottom insets in pixels (GridLayoutGroup.padding).
+// Stand-in for UnityEngine.RectOffset: left and right insets in pixels (GridLayoutGroup.padding).
 using System;
 
 namespace UnityEngine
@@ -8,18 +8,10 @@ namespace UnityEngine
     {
         [SerializeField] private int m_Left;
         [SerializeField] private int m_Right;
-        [SerializeField] private int m_Top;
-        [SerializeField] private int m_Bottom;
 
         public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            m_Left = left; m_Right = right; m_Top = top; m_Bottom = bottom;
-        }
 
         public int left { get => m_Left; set => m_Left = value; }
         public int right { get => m_Right; set => m_Right = value; }
-        public int top { get => m_Top; set => m_Top = value; }
-        public int bottom { get => m_Bottom; set => m_Bottom = value; }
     }
 }

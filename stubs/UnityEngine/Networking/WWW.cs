@@ -26,12 +26,7 @@ namespace UnityEngine
             fetch = Task.Run(() => Fetch(url));
         }
 
-        public string url { get { return urlValue; } }
-        public bool isDone { get { return done; } }
         public override bool keepWaiting { get { fetch.Wait(); return !done; } }
-
-        /// <summary>Null on success; a message when the request failed or the server answered with an error status.</summary>
-        public string error { get { return done ? errorValue : null; } }
 
         /// <summary>The body; empty before the request is done or when it failed.</summary>
         public byte[] bytes { get { return done ? body : new byte[0]; } }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Collision: what OnCollisionEnter receives, seen from the receiver: the
-// other collider, its GameObject and Rigidbody, the impulse that would stop the two approaching
+// other collider and its GameObject, the impulse that would stop the two approaching
 // (pointing away from the other) and the other's velocity minus the receiver's.
 namespace UnityEngine
 {
@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public Collider collider { get; }
         public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
         public Vector3 impulse { get; }
         public Vector3 relativeVelocity { get; }
     }

@@ -9,6 +9,5 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get { return colliderValue; } internal set { colliderValue = value; } }
-        public Transform transform { get { return colliderValue == null ? null : colliderValue.transform; } }
     }
 }

@@ -35,11 +35,8 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static void SetFloat(string key, float value) { values[key] = value; }
 
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { values[key] = value ?? ""; }
-
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
 
         public static void DeleteAll() { values.Clear(); }
 

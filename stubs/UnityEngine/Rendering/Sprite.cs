@@ -4,19 +4,11 @@ namespace UnityEngine
 {
     public class Sprite : Object
     {
-        Texture2D textureValue;
-        Rect rectValue;
-        Vector2 pivotValue;
-
         Sprite() { }
-
-        public Texture2D texture { get { return textureValue; } }
-        public Rect rect { get { return rectValue; } }
-        public Vector2 pivot { get { return pivotValue; } }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { textureValue = texture, rectValue = rect, pivotValue = pivot };
+            return new Sprite();
         }
     }
 }

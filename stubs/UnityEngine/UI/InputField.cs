@@ -1,10 +1,5 @@
-// Stand-in for UnityEngine.UI.InputField: holds the text typed into it.
+// Stand-in for UnityEngine.UI.InputField: a Selectable; nothing is typed into it.
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable
-    {
-        [SerializeField] string m_Text = "";
-
-        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-    }
+    public class InputField : Selectable { }
 }

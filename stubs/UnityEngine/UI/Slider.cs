@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.Slider: a value kept within minValue..maxValue (0..1 by default);
-// changing either bound clamps the value again.
+// Stand-in for UnityEngine.UI.Slider: a value kept within 0..maxValue (1 by default);
+// changing the bound clamps the value again.
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
@@ -8,7 +8,6 @@ namespace UnityEngine.UI
         [SerializeField] float m_MaxValue = 1f;
         [SerializeField] float m_Value = 0f;
 
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Clamp(); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Clamp(); } }
         public float value { get { return m_Value; } set { m_Value = value; Clamp(); } }
 
