@@ -89,8 +89,8 @@ public class MainConroller : MonoBehaviour
         {
             Tutor.Show();
         }
-        // PlayerLevel defaults to 0 when no level has been stored yet.
-        LVLUP(PlayerPrefs.GetInt("PlayerLevel"));
+        // The level in memory: kills and the debug panel raise it before anything is saved.
+        LVLUP(StaticData.PlayerLevel);
 
     }
 

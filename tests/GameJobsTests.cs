@@ -84,10 +84,21 @@ public class GameJobsTests
         }
         using (var play = Level(1, ",\"PlayerLevel\":21"))
         {
-            play.Do("key C", "wait 6");
-            var hits = string.Join("", Enumerable.Range(0, 6).Select(i => play.Do("tap Attack", "show", "wait 0.5")));
+            // The dragon comes to bite; hit it until it dies (+300), at level 21 sometimes twice as hard.
+            string hits = "";
+            Func<string> kill = () =>
+            {
+                var o = play.Do("key C", "wait 6");
+                for (int i = 0; i < 15 && !o.Contains("+300"); i++) o += play.Do("tap Attack", "wait 0.6", "show");
+                hits += o;
+                return o;
+            };
+            Assert.Contains("+300", kill());
             Assert.Contains("InGamePopup(Clone): -15.5", hits);
             Assert.Contains("InGamePopup(Clone): -31", hits);
+            // Its corpse goes back to the pool; spawned again, it is alive and can be killed again.
+            play.Do("wait 6");
+            Assert.Contains("+300", kill());
         }
     }
 
@@ -321,6 +332,8 @@ public class GameJobsTests
             Assert.Contains("Player at x 0, y -5, z -300", play.Do("tap South", "show"));
             Assert.Contains("Player at x 0, y -5, z 300", play.Do("tap North", "show"));
             Assert.Contains("[Next]", play.Do("tap Win", "show"));
+            play.Do("tap Menu", "tap Play", "tap Level1", "wait 0.1", "tap LevelUp", "tap LevelUp", "tap Pause", "tap Menu", "tap Play", "tap Level1", "wait 0.1");
+            Assert.Equal("3", Play.Value(play.Do("show"), "Level"));
         }
     }
 

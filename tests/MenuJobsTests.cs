@@ -116,5 +116,6 @@ public class MenuJobsTests
         Assert.DoesNotContain("> show", o);
         Assert.Equal(100, Pref(prefs, "money"));
         Assert.Equal(1, Pref(prefs, "IsDailyRewardClaimed"));
+        Assert.Equal(100, Pref(prefs, "Gold"));
     }
 }

@@ -83,4 +83,35 @@ public class RulesTests
         }
         Assert.Contains("Scene: Menu", o);
     }
+
+    [Fact]
+    public void ScenePartsWithNoCallerWorkWhenPlacedOnAnObject()
+    {
+        Engine.Reset();
+        Engine.RegisterScene("Parts", () => { });
+        Engine.LoadScene("Parts");
+        var center = new GameObject("Center").AddComponent<Center>();
+        center.Points = new System.Collections.Generic.List<Transform> { new GameObject("A").transform, new GameObject("B").transform };
+        center.Points[1].position = new Vector3(4, 0, 8);
+        var food = new GameObject("Food");
+        food.transform.localPosition = new Vector3(0, 30, 0);
+        food.AddComponent<kostilFood>();
+        var barrel = new GameObject("Barrel");
+        barrel.tag = "water";
+        barrel.AddComponent<MeshRenderer>();
+        barrel.AddComponent<BoxCollider>();
+        var water = barrel.AddComponent<water_barrel>();
+        water.time = 1;
+        water.Use();
+        Engine.Frame();
+        Assert.Equal(new Vector3(2, 0, 4), center.transform.position);
+        Assert.Equal("Untagged", barrel.tag);
+        Assert.False(barrel.GetComponent<Collider>().enabled);
+        for (int i = 0; i < 60; i++) Engine.Frame();
+        Assert.Equal(20, food.transform.localPosition.y);
+        Assert.Equal("water", barrel.tag);
+        Assert.True(barrel.GetComponent<MeshRenderer>().enabled);
+        Assert.Empty(Debug.Errors);
+        Engine.Reset();
+    }
 }
