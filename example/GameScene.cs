@@ -367,7 +367,14 @@ public static class GameScene
         {
             var npc = Creature(kind, Kit.Go(kind.key, pool.transform).transform, Vector3.zero, kind.aggressive);
             npc.gameObject.SetActive(false);
-            if (kind.key == "SecretDragon") npc.gameObject.AddComponent<SecretDragon>();
+            if (kind.key == "SecretDragon")
+            {
+                // Its lair: meeting the dragon within its bite is finding it.
+                var lair = Kit.Go("Lair", npc.transform).AddComponent<SphereCollider>();
+                lair.isTrigger = true;
+                lair.radius = 12;
+                lair.gameObject.AddComponent<SecretDragon>();
+            }
         }
     }
 

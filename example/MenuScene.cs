@@ -163,6 +163,8 @@ public static class MenuScene
     {
         var finish = Achievement<FinishLevelAchievement>("Finish level 1", 1, 50);
         Kit.Set(finish, "levelNumber", 1);
+        var eat = Achievement<EatAchievement>("Eat a tuna", 1, 30);
+        eat.Key = "Tuna";
         var data = ScriptableObject.CreateInstance<AchievementsData>();
         data.name = "Achievements";
         data.achievements = new Achievement[]
@@ -171,7 +173,7 @@ public static class MenuScene
             Achievement<LevelAchievement>("Level up once", 1, 50),
             Achievement<DieAchievement>("Die once", 1, 20),
             Achievement<MakeBabyAchievement>("Make a baby", 1, 100),
-            Achievement<EatAchievement>("Eat 3 plankton", 3, 30),
+            eat,
             Achievement<FindDragonAchievement>("Find the dragon", 1, 100),
             Achievement<KillDragonAchievements>("Kill the dragon", 1, 200),
             finish,

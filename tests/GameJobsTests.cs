@@ -88,12 +88,14 @@ public class GameJobsTests
             string hits = "";
             Func<string> kill = () =>
             {
-                var o = play.Do("key C", "wait 6");
+                var o = play.Do("key C");
+                for (int i = 0; i < 12 && !o.Contains("Find the dragon"); i++) o += play.Do("wait 0.5", "show");
                 for (int i = 0; i < 15 && !o.Contains("+300"); i++) o += play.Do("tap Attack", "wait 0.6", "show");
                 hits += o;
                 return o;
             };
             Assert.Contains("+300", kill());
+            Assert.Contains("AchievementPopupText: Find the dragon", hits);
             Assert.Contains("InGamePopup(Clone): -15.5", hits);
             Assert.Contains("InGamePopup(Clone): -31", hits);
             // Its corpse goes back to the pool; spawned again, it is alive and can be killed again.
@@ -209,7 +211,9 @@ public class GameJobsTests
     [Fact]
     public void MissionsOfEveryKindWinGoldAndOpenTheNextLevel()
     {
-        Assert.Contains("Progress: 1/1", Win(1, Strike));
+        var first = Win(1, Strike);
+        Assert.Contains("Progress: 1/1", first);
+        Assert.Contains("AchievementPopupText: Eat a tuna", first);
         Win(2, null, "stick 0 1", "wait 1.5");
         var save = Win(5, Strike);
         Assert.Contains("Progress: 2/2", save);

@@ -48,7 +48,7 @@ public class MenuJobsTests
     {
         var o = Play.Run(Play.NewPlayer(), "tap Achievements", "show", "tap CloseAchievements", "show");
         var list = Before(o, "tap CloseAchievements");
-        foreach (var name in new[] { "Kill 3 bots", "Level up once", "Die once", "Make a baby", "Eat 3 plankton", "Find the dragon", "Kill the dragon", "Finish level 1", "Play 1 day" })
+        foreach (var name in new[] { "Kill 3 bots", "Level up once", "Die once", "Make a baby", "Eat a tuna", "Find the dragon", "Kill the dragon", "Finish level 1", "Play 1 day" })
             Assert.True(Shows(list, "Title: " + name), name);
         Assert.True(Shows(list, "Count: 0/3"));
         Assert.DoesNotContain("Title:", Play.After(o, "show"));
