@@ -114,4 +114,23 @@ public class RulesTests
         Assert.Empty(Debug.Errors);
         Engine.Reset();
     }
+
+    [Fact]
+    public void EndingTheQuestsEndsTheShowQuestAndHidesItsObjects()
+    {
+        Engine.Reset();
+        var parent = new GameObject("Quest");
+        parent.SetActive(false);
+        var go = new GameObject("Show");
+        go.SetActive(false);
+        var show = go.AddComponent<RandomObjectsToShow>();
+        show.gameParent = parent;
+        show.list.Add(new GameObject("Target"));
+        show.gameObject = new GameObject("Guide");
+        go.SetActive(true);
+        new GameObject("Task").AddComponent<TaskController>().EndAllQuests();
+        Assert.False(show.list[0].activeSelf);
+        Assert.False(show.gameObject.activeSelf);
+        Engine.Reset();
+    }
 }
