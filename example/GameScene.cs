@@ -463,7 +463,7 @@ public static class GameScene
             float angle = i * 47 * Mathf.Deg2Rad;
             var point = Kit.Go("Point" + i, points.transform, new Vector3(Mathf.Sin(angle) * 60, -6, Mathf.Cos(angle) * 60));
             int kind = (i - 1) % 10;
-            if (i > 40) FreeQuest(i, point, quests);
+            if (i > 40) FreeQuest(i, point);
             else if (kind == 7) Battle(point);
             else if (kind == 4) soal.missions.Add(new SetObjActiveOnLevel.MissionObjects { mission = i, objects = new[] { save } });
             else if (kind == 8) soal.missions.Add(new SetObjActiveOnLevel.MissionObjects { mission = i, objects = new[] { follower }, pointTarget = point.transform });
@@ -532,10 +532,15 @@ public static class GameScene
     }
 
     /// <summary>Free quests 41 on: each point is its helper's object, which SetTask activates.</summary>
-    static void FreeQuest(int i, GameObject point, QuestGiversControll quests)
+    static void FreeQuest(int i, GameObject point)
     {
-        var targets = Enumerable.Range(0, 3).Select(n => Kit.Go("Target" + n, null, new Vector3(n * 40 - 40, -6, 70))).ToList();
-        targets.ForEach(t => t.SetActive(false));
+        // Three places for the helpers that pick one: made only for those that do.
+        Func<List<GameObject>> targets = () => Enumerable.Range(0, 3).Select(n =>
+        {
+            var target = Kit.Go("Target" + n, null, new Vector3(n * 40 - 40, -6, 70));
+            target.SetActive(false);
+            return target;
+        }).ToList();
         switch (i)
         {
             case 41:
@@ -544,7 +549,7 @@ public static class GameScene
             case 42:
                 var unit = point.AddComponent<RandomUnitInRandomPlace>();
                 unit.parent = point;
-                unit.places = targets;
+                unit.places = targets();
                 unit.animals = new[] { "Tuna", "Garfish", "Turtle" }.Select(k =>
                 {
                     var npc = Creature(KindOf(k), null, Vector3.zero, false);
@@ -556,12 +561,12 @@ public static class GameScene
             case 43:
                 var reach = point.AddComponent<RandomObjectsToReach>();
                 reach.gameParent = point;
-                reach.list = targets;
+                reach.list = targets();
                 break;
             case 44:
                 var kill = point.AddComponent<RandomObjectsToKill>();
                 kill.gameParent = point;
-                kill.list = targets.Select(t =>
+                kill.list = targets().Select(t =>
                 {
                     var npc = Creature(KindOf("Eel"), t.transform, Vector3.zero, false);
                     npc.gameObject.AddComponent<QuestItem>();
@@ -571,7 +576,7 @@ public static class GameScene
             case 45:
                 var show = point.AddComponent<RandomObjectsToShow>();
                 show.gameParent = point;
-                show.list = targets;
+                show.list = targets();
                 show.gameObject = Kit.Go("Guide");
                 show.gameObject.SetActive(false);
                 break;

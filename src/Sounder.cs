@@ -12,10 +12,6 @@ public class Sounder : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        if (source == null)
-        {
-            source = GetComponent<AudioSource>();
-        }
     }
 
     /// <summary>
