@@ -45,7 +45,7 @@ public static class MenuScene
         earnCoins.moneyText = money;
         Kit.Btn("Quit", main.transform, menu.Quit);
 
-        // Level select: pages of 15 buttons in blocks under Levels, moved by Forw and Prew.
+        // Level select: pages of 10 buttons in blocks under Levels, moved by Forw and Prew.
         var scroll = Kit.Ui("Scroll", levels.transform);
         var levelsGrid = Kit.Ui("Levels", scroll.transform).AddComponent<GridLayoutGroup>();
         levelsGrid.spacing = new Vector2(100, 0);
@@ -69,7 +69,7 @@ public static class MenuScene
         menu.LevelsContainer = levels;
         menu.Loading = Kit.Ui("Loading", c, false);
         menu.ProgressBar = Kit.Bar("ProgressBar", menu.Loading.transform);
-        menu.CountInGroup = 15;
+        menu.CountInGroup = 10;
 
         // Achievements list.
         achievementsMenu.openButton = openAchievements;
@@ -95,6 +95,8 @@ public static class MenuScene
         dailyUi.dayText = Kit.Label("Day", dailyUi.window.transform);
         dailyUi.rewardText = Kit.Label("Reward", dailyUi.window.transform);
         dailyUi.claimButton = Kit.Btn("Claim", dailyUi.window.transform);
+        dailyUi.moneyText = money;
+        dailyUi.moneyText1 = gold;
         dailyUi.debugPanel = Kit.Ui("DailyDebug", c, false);
 
         // Wheel of fortune. The handler sits on its panel: the VALRABEX EarnButton pays only while

@@ -4,9 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 /// <summary>The Menu scene's jobs, typed as a user would into the example host.</summary>
+[Collection("PlayerPrefs")]
 public class MenuJobsTests
 {
     static bool Shows(string output, string line) => output.Split('\n').Any(l => l.Trim() == line);
@@ -31,6 +33,23 @@ public class MenuJobsTests
         Assert.True(Shows(Play.After(o, "show"), "[Forw] (cannot be pressed)") && Shows(Play.After(o, "show"), "[Prew]"));
         o = Play.Run(Prefs("{\"ints\":{\"HigestLevel\":3,\"MissionLevel\":3}}"), "tap Play", "show");
         Assert.True(Shows(o, "[Level3]") && Shows(o, "[Level4] (cannot be pressed)"));
+    }
+
+    [Fact]
+    public void ForwStopsOnTheFourthPageWhichHoldsTheLastTenLevels()
+    {
+        PlayerPrefs.Open(Play.NewPlayer());
+        Engine.Reset();
+        Engine.RegisterScene("Menu", MenuScene.Build);
+        Engine.LoadScene("Menu");
+        Engine.Frame();
+        var menu = UnityEngine.Object.FindObjectOfType<MenuController>();
+        GameObject.Find("Play").GetComponent<UnityEngine.UI.Button>().Press();
+        for (int i = 0; i < 3; i++) menu.Forw.Press();
+        Assert.False(menu.Forw.interactable);
+        var page = GameObject.Find("Block_4").transform;
+        Assert.Equal(Enumerable.Range(31, 10).Select(n => "Level" + n), Enumerable.Range(0, page.childCount).Select(i => page.GetChild(i).name));
+        Engine.Reset();
     }
 
     [Theory]
@@ -58,7 +77,7 @@ public class MenuJobsTests
     public void DailyRewardShowsClaimPaysAndNotAgainToday()
     {
         var prefs = Play.NewPlayer();
-        var o = Play.Run(prefs, "show", "tap Claim", "tap Play", "tap Back", "show");
+        var o = Play.Run(prefs, "show", "tap Claim", "show");
         Assert.True(Shows(o, "Day: Day 1") && Shows(o, "Reward: 100"));
         var after = Play.After(o, "show");
         Assert.True(Shows(after, "Gold: 100") && Shows(after, "Money: 100") && !after.Contains("[Claim]"));
@@ -77,6 +96,18 @@ public class MenuJobsTests
             "tap Achievements", "show");
         Assert.True(Shows(o, "Day: " + shownDay) && Shows(o, "Reward: " + reward));
         Assert.Contains("Title: Play 1 day\n  Count: " + playDays, o.Replace("\r", ""));
+    }
+
+    [Fact]
+    public void DailyRewardDueStaysDueAfterARelaunchTheSameDay()
+    {
+        var yesterday = DateTime.Today.AddDays(-1).ToString("o", CultureInfo.InvariantCulture);
+        var prefs = Prefs("{\"ints\":{\"IsDailyRewardClaimed\":1,\"CheckDailyRewardDays\":3},\"strings\":{\"CheckDailyReward\":\"" + yesterday + "\"}}");
+        Play.Run(prefs, "show");
+        var o = Play.Run(prefs, "show", "tap Claim");
+        Assert.True(Shows(o, "Day: Day 3") && Shows(o, "Reward: 300"));
+        Assert.Equal(300, Pref(prefs, "money"));
+        Assert.Equal(4, Pref(prefs, "CheckDailyRewardDays"));
     }
 
     [Fact]

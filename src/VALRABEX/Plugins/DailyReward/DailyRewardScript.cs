@@ -147,13 +147,11 @@ namespace VALRABEX.Plugins.DailyReward
 			}
 			
 
-			// Exact comparison works because both dates are midnights; one day with no claim falls
-			// to the reset branch.
+			// Exact comparison works because both dates are midnights; the flag stays set until the
+			// next claim, so the reward stays available all day.
 			if (timeSinceLastReward.TotalDays == 1 && isDailyRewardClaimed) {
 				//если прошли сутки, а прошлое вознаграждение было выдано
 				isDailyRewardAvaliable = true;
-				// Clears the flag so the same-day branch keeps the reward available until claimed.
-				isDailyRewardClaimed = false;
 			} else if (timeSinceLastReward.TotalDays <= 0) {
 				//Если не прошло сутки
 				if (!isDailyRewardClaimed) {
@@ -165,7 +163,7 @@ namespace VALRABEX.Plugins.DailyReward
 			} else {
 				//если пропущен день, то сброс обработки.
 				day = 1;
-				// Missing a day, or one day passing without a claim, resets the streak to day 1.
+				// Missing a day resets the streak to day 1.
 				rewardDaysCount = day;
 				isDailyRewardAvaliable = true;
 			}

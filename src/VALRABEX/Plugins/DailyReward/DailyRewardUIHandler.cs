@@ -5,7 +5,7 @@ namespace VALRABEX.Plugins.DailyReward
 {
     /// <summary>
     /// The daily reward window: shows the streak day and its coins; its claim button pays the
-    /// reward and closes the window.
+    /// reward, writes the new money and gold and closes the window.
     /// </summary>
     public class DailyRewardUIHandler : MonoBehaviour
     {
@@ -16,6 +16,8 @@ namespace VALRABEX.Plugins.DailyReward
         public Text dayText;
         public Text rewardText;
         public Button claimButton;
+        public Text moneyText;
+        public Text moneyText1;
 
         private void Awake()
         {
@@ -37,6 +39,8 @@ namespace VALRABEX.Plugins.DailyReward
         private void Claim()
         {
             DailyRewardScript.instance.ApplyReward();
+            moneyText.text = DailyRewardScript.instance.money.ToString();
+            moneyText1.text = StaticData.GoldCurrent.ToString();
             SetActive(false);
         }
     }
