@@ -111,12 +111,12 @@ public static class GameScene
         ally.gameObject.SetActive(false);
 
         characterMenu = Kit.Ui("CharacterMenu", canvas, false);
-        avatar = Kit.Btn("Avatar", canvas, () => characterMenu.SetActive(true));
-        upgrades = Kit.Btn("Upgrades", canvas, () => characterMenu.SetActive(true));
-        statistics = characterMenu.AddComponent<StatisticBox>();
-        statistics.herdText = Kit.Label("Herd", characterMenu.transform);
-        statistics.breedText = Kit.Label("Babies", characterMenu.transform);
         var box = characterMenu.AddComponent<UpgradeBox>();
+        avatar = Kit.Btn("Avatar", canvas, box.Show);
+        upgrades = Kit.Btn("Upgrades", canvas, box.Show);
+        statistics = characterMenu.AddComponent<StatisticBox>();
+        statistics.herdText = Kit.Label("Herd", characterMenu.transform, "0");
+        statistics.breedText = Kit.Label("Babies", characterMenu.transform, "0");
         box.gold = Kit.Label("MenuGold", characterMenu.transform);
         box.crit = Kit.Img("Crit", characterMenu.transform);
         box.health = Upgrade("Health", 0, box);
@@ -473,6 +473,13 @@ public static class GameScene
         task.ParseMissions();
         task.SetReward();
         foreach (var t in task.tasks.Where(t => t.action_req == TaskAction.WatchBattle)) t.radius = 30;
+        task.tasks[42].radius = 10;
+        // Each Reach mission's centre is the point it reaches.
+        for (int i = 1; i < task.tasks.Count; i++)
+        {
+            if (task.tasks[i].action_req == TaskAction.Reach)
+                soal.missions.Add(new SetObjActiveOnLevel.MissionObjects { mission = i, objects = new GameObject[0], center = task.tasks[i].point });
+        }
 
         quests.maxQuest = 41;
         quests.questGivers = new[] { new Vector3(0, -5, 30), new Vector3(-40, -5, 10), new Vector3(40, -5, 10) }.Select((v, i) =>

@@ -199,6 +199,7 @@ public class Host
             else if (c is Button b) Console.WriteLine("  [" + c.name + "]" + (b.interactable ? "" : " (cannot be pressed)"));
             else if (c is Slider s) Console.WriteLine("  " + c.name + " slider: " + s.value.ToString("0.##", CultureInfo.InvariantCulture));
             else if (c is Indicator i) Console.WriteLine("  " + c.name + " bar: " + i.fill.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+            else if (c is HealthIndicator h && h.sr_fill.color.a > 0) Console.WriteLine("  " + h.transform.parent.name + " health bar: " + h.value.ToString("0.##", CultureInfo.InvariantCulture));
             else if (c is Radar r) ShowRadar(r);
             else if (c is Camera && c.GetComponent<CameraUnderwater>() != null) Console.WriteLine("  View: " + (RenderSettings.fog ? "underwater" : "clear"));
             else if (c is PlayerController p) ShowPlayer(p);

@@ -173,8 +173,7 @@ public class PlayerController : MonoBehaviour
         StartCoroutine("cr_DashCD");
     }
     /// <summary>
-    /// Saves and restores both the multiplier and the animator speed, so a second dash started
-    /// within dash_cd restores the values the first dash had raised.
+    /// Saves and restores both the multiplier and the animator speed.
     /// </summary>
     IEnumerator cr_DashCD()
     {
@@ -236,6 +235,7 @@ public class PlayerController : MonoBehaviour
         NPCBehaviour nearestEnemy = 
             linked_ojects.FindLast(x => x.interractale_type == InterractableType.Enemy)
             as NPCBehaviour;
+        stats[StatType.energy] -= attack_energy_price;
         anim.SetTrigger("Attack");
         Sounder.Instance.Play(attack_snd.name);
         if (nearestEnemy == null) return;
@@ -560,14 +560,14 @@ public class PlayerController : MonoBehaviour
                 t = 0;
             }
         };
-        // The consume interval shrinks as speed grows, but this branch only resets t; no energy is
-        // taken here.
+        // The consume interval shrinks as speed grows; each interval takes one point of energy.
         Action consume = () =>
         {
             // At full base speed the interval equals normal_energy_consume_time; at double speed
             // it is half as long.
             if (t > normal_energy_consume_time / (Mathf.Abs(motion_speed) / base_speed))
             {
+                stats.Decriment(StatType.energy);
                 t = 0;
             }
         };
@@ -583,7 +583,8 @@ public class PlayerController : MonoBehaviour
             {
                 consume();
             }
-            dash_button.button.interactable = stats[StatType.energy] >= dash_energy_price;
+            // The button stays off while its cooldown runs, so a dash cannot start inside another.
+            dash_button.button.interactable = stats[StatType.energy] >= dash_energy_price && !dash_button.fill.enabled;
         }
     }
 

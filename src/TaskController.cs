@@ -224,8 +224,8 @@ public class TaskController : MonoBehaviour
     }
 
     /// <summary>
-    /// ID indexes tasks, so it must be in range. Copy() copies the key list but not the pair
-    /// objects, so decrementing counts also changes the template entries in tasks.
+    /// ID indexes tasks, so it must be in range. Copy() copies the pair objects, so counting down
+    /// leaves the template entries in tasks as they were.
     /// </summary>
     public void SetTask(int ID)
     {
@@ -709,11 +709,11 @@ public class Task
     }
 
     /// <summary>
-    /// Makes a new list, but it holds the same TaskKeyValuePair objects as the original.
+    /// Makes a new list of copies of the original's TaskKeyValuePair objects.
     /// </summary>
     public Task Copy()
     {
-        var newTask_k_v = new List<TaskKeyValuePair>(this.task_keys_values);
+        var newTask_k_v = this.task_keys_values.Select(x => new TaskKeyValuePair(x)).ToList();
         var t = new Task() { task_keys_values = newTask_k_v, action_req = action_req, radius = radius, point = point, startPoint = startPoint, description = this.description, reward = reward};
         return t;
     }

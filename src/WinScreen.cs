@@ -72,7 +72,7 @@ public class WinScreen : MonoBehaviour
         // The loop exits before t reaches 1, so the exact final value is set here.
         money.text = reward.ToString();
 
-        MainConroller.Instance.gold.text = reward.ToString();
+        MainConroller.Instance.gold.text = StaticData.GoldCurrent.ToString();
 
         // One extra frame lets the final text render before the game is paused.
         yield return null;

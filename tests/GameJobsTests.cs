@@ -8,11 +8,11 @@ using Xunit;
 public class GameJobsTests
 {
     /// <summary>A player past the tutorial who has opened this level, in the Game scene.</summary>
-    static Play Level(int level, string ints = "")
+    static Play Level(int level, string ints = "", int seed = 7)
     {
         var prefs = Play.NewPlayer();
         File.WriteAllText(prefs, "{\"ints\":{\"TutorialCompleted\":1,\"HigestLevel\":" + Math.Max(level, 1) + ints + "}}");
-        var play = new Play(prefs);
+        var play = new Play(prefs, seed);
         play.Do(level == 0 ? "tap Survival" : "tap Play", level == 0 ? "wait 0" : "tap Level" + level, "wait 0.1");
         return play;
     }
@@ -61,10 +61,22 @@ public class GameJobsTests
             Assert.Equal(0, At(play, "Player at")[1]);
             play.Do("height -1", "wait 0.5", "height 0");
             Assert.InRange(At(play, "Player at")[1], -20, -6);
-            play.Do("tap Dash", "wait 3.1");
+            Assert.Contains("[Dash] (cannot be pressed)", play.Do("tap Dash", "tap Dash", "show"));
+            play.Do("wait 3.1");
             var before = At(play, "Player at")[2];
             play.Do("wait 1");
             Assert.InRange(At(play, "Player at")[2] - before, 15, 23);
+        }
+    }
+
+    [Fact]
+    public void StaminaIsSpentBySwimmingAndAttacksAndRefillsAtRest()
+    {
+        using (var play = Level(1))
+        {
+            Assert.True(Bar(play.Do("stick 0 1", "wait 5", "show"), "Energy") < 0.97f);
+            Assert.Equal(1, Bar(play.Do("stick 0 0", "wait 2", "show"), "Energy"));
+            Assert.True(Bar(play.Do("tap Attack", "show"), "Energy") < 0.97f);
         }
     }
 
@@ -73,8 +85,9 @@ public class GameJobsTests
     {
         using (var play = Level(1, ",\"Experience\":90"))
         {
-            play.Do("menu Task TelepotFromMissionTarget", "tap Attack");
-            Assert.Contains("InGamePopup(Clone): -5", play.Do("show"));
+            var hit = play.Do("menu Task TelepotFromMissionTarget", "tap Attack", "show");
+            Assert.Contains("InGamePopup(Clone): -5", hit);
+            Assert.Contains("Tuna(Clone) health bar: 0.75", hit);
             for (int i = 0; i < 4; i++) play.Do("wait 0.5", "tap Attack");
             var o = play.Do("show");
             Assert.True(int.Parse(Play.Value(o, "Gold")) >= 30);
@@ -119,7 +132,7 @@ public class GameJobsTests
             Assert.Equal("0.9", Play.Value(play.Do("show"), "Hunger bar"));
             Assert.Equal("1", Play.Value(play.Do("tap Eat", "show"), "Hunger bar"));
             play.SwimTo(15, 5, 3);
-            Assert.Equal("0.8", Play.Value(play.Do("tap Dash", "show"), "Energy bar"));
+            Assert.Equal("0.8", Play.Value(play.Do("wait 2", "tap Dash", "show"), "Energy bar"));
             Assert.Equal("1", Play.Value(play.Do("tap Eat", "show"), "Energy bar"));
         }
     }
@@ -204,6 +217,7 @@ public class GameJobsTests
             Assert.Contains("[Next]", o);
             session.Dispose();
             Assert.Equal(level + 1, Pref(session.Prefs, "HigestLevel"));
+            Assert.Equal(Pref(session.Prefs, "Gold").ToString(), Play.Value(o, "Gold"));
             return o;
         }
     }
@@ -249,6 +263,17 @@ public class GameJobsTests
         }
     }
 
+    [Theory]
+    [InlineData(1)]   // [42]: a creature moved to a random place
+    [InlineData(9)]   // [43]: a Reach quest, after the editor item has set the centres
+    public void FreeQuestsLeadWithTheirArrowAfterTheEditorItem(int seed)
+    {
+        using (var play = Level(0, "", seed))
+        {
+            Assert.Contains("Arrow to", play.Do("menu Task SetCenterInReachMissions", "stick 0 1", "wait 1.1", "stick 0 0", "tap Accept", "show"));
+        }
+    }
+
     [Fact]
     public void AlliesAreTamedBredSavedAndRestored()
     {
@@ -277,7 +302,11 @@ public class GameJobsTests
     {
         using (var play = Level(1))
         {
-            var o = play.Do("tap GetGold", "tap Avatar", "tap UpHealth", "show");
+            var o = play.Do("tap Avatar", "tap CloseMenu", "tap GetGold", "tap Avatar", "show");
+            Assert.Equal("10000", Play.Value(o, "MenuGold"));
+            Assert.Equal("0", Play.Value(o, "Herd"));
+            Assert.Equal("0", Play.Value(o, "Babies"));
+            o = play.Do("tap UpHealth", "show");
             Assert.Equal("110", Play.Value(o, "HealthValue"));
             Assert.Equal("200", Play.Value(o, "HealthPrice"));
             Assert.Equal("9900", Play.Value(o, "MenuGold"));

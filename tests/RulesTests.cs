@@ -61,10 +61,10 @@ public class RulesTests
         Assert.Equal("Point1", eat.point.name);
         Assert.Same(underwater.transform, tasks.tasks[2].point);
         Assert.Equal(0, tasks.tasks[3].TotalReq);
-        // A copy shares its key pairs with the template, and a zone needs a point and a radius.
+        // A copy counts down its own key pairs, not the template's, and a zone needs a point and a radius.
         var copy = eat.Copy();
         copy.task_keys_values[0].value--;
-        Assert.Equal(2, eat.TotalReq);
+        Assert.Equal(3, eat.TotalReq);
         Assert.False(copy.ZoneReq);
         copy.radius = 5;
         Assert.True(copy.ZoneReq);
