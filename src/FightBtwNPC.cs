@@ -56,9 +56,8 @@ public class FightBtwNPC : MonoBehaviour {
     {
         float stepDist = 20;
         float maxTimer = 1;
-        // stopHitting is set false in OnEnable and nothing shown sets it true, so this loop body
-        // does not run.
-        while (stopHitting)
+        // The fighters lunge until they are told to stop hitting.
+        while (!stopHitting)
         {
             float timer = maxTimer;
             while (timer >= 0)

@@ -19,9 +19,9 @@ public class NPCAgressiveBehaviour : NPCBehaviour {
     }
 
     /// <summary>
-    /// Hides the base Init; the check only starts when called through this type.
+    /// Overrides the base Init, so the check starts whoever starts the creature.
     /// </summary>
-    new public void Init() {
+    public override void Init() {
         base.Init();
         StartCoroutine(cr_Check());
     }

@@ -70,7 +70,7 @@ public class NPCBehaviour : Food {
 	/// coroutine including death and cooldown, and restarts the range check. isAttaked is cleared
 	/// because a cooldown cut short would otherwise leave attacks locked.
 	/// </summary>
-	public  void Init(){
+	public virtual void Init(){
 		trans.rotation = Quaternion.identity;
 		hp = max_hp;
 		enable_to_eat = false;

@@ -116,6 +116,68 @@ public class RulesTests
     }
 
     [Fact]
+    public void AnAggressiveCreatureStartedByAQuestItemFightsInItsRangeOnly()
+    {
+        PlayerPrefs.Open(Play.NewPlayer());
+        PlayerPrefs.SetInt("TutorialCompleted", 1);
+        Engine.Reset();
+        Engine.RegisterScene("Game", GameScene.Build);
+        Engine.LoadScene("Game");
+        Engine.Frame();
+        var go = new GameObject("Shark");
+        go.SetActive(false);
+        go.transform.position = new Vector3(0, -5, 12);
+        go.AddComponent<Rigidbody>();
+        var shark = go.AddComponent<NPCAgressiveBehaviour>();
+        shark.anim = go.AddComponent<Animator>();
+        shark.head = go.transform;
+        shark.max_hp = 10;
+        shark.min_state_time = 2;
+        shark.max_state_time = 5;
+        shark.agrro_range_sqr = 400;
+        shark.calm_down_distance = 60;
+        go.AddComponent<QuestItem>();
+        go.SetActive(true);
+        for (int i = 0; i < 55; i++) Engine.Frame();
+        Assert.Equal(NPCBehaviour.States.Agressive, shark.state);
+        go.transform.position = new Vector3(0, -5, 40);
+        for (int i = 0; i < 55; i++) Engine.Frame();
+        Assert.Equal(NPCBehaviour.States.Idle, shark.state);
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void FightersLungeForwardAndBackWhenThePlayerComes()
+    {
+        Engine.Reset();
+        Engine.RegisterScene("Parts", () => { });
+        Engine.LoadScene("Parts");
+        var fight = new GameObject("Fight");
+        fight.SetActive(false);
+        fight.AddComponent<SphereCollider>().isTrigger = true;
+        var fighters = fight.AddComponent<FightBtwNPC>();
+        foreach (var z in new[] { -10, 10 })
+        {
+            var go = new GameObject("Fighter");
+            go.transform.position = new Vector3(0, 0, z);
+            go.AddComponent<Rigidbody>();
+            go.AddComponent<NPCBehaviour>().anim = go.AddComponent<Animator>();
+            (z < 0 ? fighters.listAttack : fighters.listDefend).Add(go);
+        }
+        fight.SetActive(true);
+        var player = new GameObject("Player");
+        player.tag = "Player";
+        player.AddComponent<SphereCollider>();
+        player.AddComponent<Rigidbody>();
+        var attacker = fighters.listAttack[0].transform;
+        for (int i = 0; i < 26; i++) Engine.Frame();
+        Assert.InRange(attacker.position.z, -8, -7);
+        for (int i = 0; i < 25; i++) Engine.Frame();
+        Assert.InRange(attacker.position.z, -10.5f, -9.5f);
+        Engine.Reset();
+    }
+
+    [Fact]
     public void EndingTheQuestsEndsTheShowQuestAndHidesItsObjects()
     {
         Engine.Reset();
