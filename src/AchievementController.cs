@@ -31,8 +31,15 @@ public class AchievementController : MonoBehaviour {
         }
     }
 
+    private void OnEnable () {
+        // Enabled again after Start: redoes what OnDisable undid.
+        if (achievementsData != null) {
+            Start ();
+        }
+    }
+
     private void OnDisable () {
-        // Undoes both steps from Start, so re-enabling without a new Start leaves no listeners.
+        // Undoes both steps from Start; OnEnable redoes them.
         achievementsData.UnlistenAchievementChanges ();
         for (int i = 0; i < achievementsData.achievements.Length; i++) {
             achievementsData.achievements[i].Completed -= AchievementController_Completed;

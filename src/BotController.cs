@@ -68,8 +68,9 @@ public class BotController : MonoBehaviour {
 			// a removed one is skipped until the next pass.
 			for (int i = 0; i < objects_spawned .Count; i++) {
 				if (Vector3.SqrMagnitude (objects_spawned [i].position - player.position) > destroy_radius_sqr) {
-					// Objects flagged DotReturnPullWhileNotEated stay even when far away.
-					if (!objects_spawned [i].NPC.DotReturnPullWhileNotEated) {
+					// Objects flagged DotReturnPullWhileNotEated stay even when far away; plain food has
+					// no flag.
+					if (objects_spawned [i].NPC == null || !objects_spawned [i].NPC.DotReturnPullWhileNotEated) {
 						ReturnInPull (objects_spawned [i]);
 					}
 				}
@@ -85,7 +86,8 @@ public class BotController : MonoBehaviour {
 		pull.Return (node.obj , node.pull_key);
 		objects_spawned.Remove (node);
 		// The flag is cleared so a reused pool object starts unprotected.
-		node.NPC.DotReturnPullWhileNotEated = false;
+		if (node.NPC != null)
+			node.NPC.DotReturnPullWhileNotEated = false;
 	}
 
 	void Update()
@@ -264,7 +266,7 @@ public class BotController : MonoBehaviour {
 		}
 		ReturnInPull (node);
 		if (OnEated != null) {
-			OnEated(node.NPC);
+			OnEated(sender);
 		}
 		if (OnEatedListner != null && node.NPC != null) {
 			OnEatedListner(node.NPC);

@@ -100,7 +100,9 @@ public class CrossPromoBanner : MonoBehaviour {
 			if (lines [i] != "") {
 
 				tempStr = lines [i].Split (new char[]{';',','});
-				this.tempBase.Add(new CrossGame(tempStr[0],tempStr[1],tempStr.Length>2?tempStr[2]:string.Empty));
+				// A line without a separator names no game and is skipped.
+				if (tempStr.Length > 1)
+					this.tempBase.Add(new CrossGame(tempStr[0],tempStr[1],tempStr.Length>2?tempStr[2]:string.Empty));
 
 			}
 		}

@@ -19,10 +19,11 @@ public class InGamePopup : MonoBehaviour
         color = col;
         // A ttl of 0 means use the prefab's TTL.
         special_ttl = ttl == 0 ? TTL : ttl;
+        // Activated first: a coroutine cannot start on an inactive object.
+        gameObject.SetActive(true);
         StartCoroutine("cr_Flash");
         // Sorting order 10 keeps the text drawn above other sprite layers.
         text.GetComponent<Renderer>().sortingOrder = 10;
-        gameObject.SetActive(true);
     }
 
     IEnumerator cr_Flash() {

@@ -47,8 +47,8 @@ public class NPCBattle1 : MonoBehaviour
 
     private void OnEnable()
     {
-        // Subscribed on every enable, so each enable-disable cycle adds another handler.
-        battleProgress += (winner, side) =>
+        // Set, not added, on every enable, so an enable-disable cycle leaves one handler.
+        battleProgress = (winner, side) =>
         {
             NPCBehaviour c = GetRandomEnemy(side);
             if (c != null)

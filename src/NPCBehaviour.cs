@@ -67,8 +67,9 @@ public class NPCBehaviour : Food {
     public bool inSpecialDash;
 	/// <summary>
 	/// Call before each use, including reuse from the pool. It restores full hp, stops every
-	/// coroutine including death and cooldown, and restarts the range check. isAttaked is cleared
-	/// because a cooldown cut short would otherwise leave attacks locked.
+	/// coroutine including death and cooldown, and restarts the range check. isAttaked and
+	/// inSpecialDash are cleared because a cooldown or lunge cut short would otherwise leave attacks
+	/// locked and battle moves stopped.
 	/// </summary>
 	public virtual void Init(){
 		trans.rotation = Quaternion.identity;
@@ -90,6 +91,7 @@ public class NPCBehaviour : Food {
         SetState(States.Idle);
         Idle = true;
         isAttaked = false;
+        inSpecialDash = false;
     }
     /// <summary>
     /// y is zeroed and the rotation reduced to yaw, so walking creatures never pitch.
@@ -229,7 +231,6 @@ public class NPCBehaviour : Food {
         // chance mobility, otherwise Idle. Entering Idle starts this coroutine again, so idle
         // creatures keep rolling.
         yield return new WaitForSeconds(UnityEngine.Random.Range(min_state_time, max_state_time));
-        SetState(UnityEngine.Random.value < mobility ? States.Walk : States.Idle);
         if (state != States.NPCBattler)
         {
             SetState(UnityEngine.Random.value < mobility ? States.Walk : States.Idle);
@@ -534,7 +535,7 @@ public class NPCBehaviour : Food {
 	/// Анимация стоянки
 	/// </summary>
 	public bool Idle{
-		get{ return !anim.GetBool("Idle"); }
+		get{ return anim.GetBool("Idle"); }
 		set{ anim.SetBool("Idle", value); }
 	}
 	/// <summary>

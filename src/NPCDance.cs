@@ -31,8 +31,7 @@ public class NPCDance : MonoBehaviour {
             MyTransform.rotation = Quaternion.Euler(0, MyTransform.eulerAngles.y, 0);
             float step = speed * Time.fixedDeltaTime;
             Vector3 value = (target.position - MyTransform.position).normalized;
-            // The Vector2 cast drops z, so the move is along local x and y only.
-            MyTransform.Translate((Vector2)(value*step));
+            MyTransform.Translate(value*step, Space.World);
         }
     }
 }

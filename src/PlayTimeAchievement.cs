@@ -28,7 +28,7 @@ public class PlayTimeAchievement : Achievement {
     }
 
     public override void Unlisten () {
-        if (MainConroller.Instance != null) {
+        if (MenuController.Instance != null) {
             MenuController.Instance.DayTicked -= AddValue;
         }
     }

@@ -265,6 +265,9 @@ public class PlayerController : MonoBehaviour
         switch (nearestObj.TypeOfFood)
         {
             case FoodType.WaterSingle:
+                // Single-use water is used up and leaves the list, as single-use food does.
+                nearestObj.Eated();
+                linked_ojects.Remove(nearestObj);
                 Sounder.Instance.Play(drink_snd.name);
                 break;
             case FoodType.WaterEndless:
@@ -292,9 +295,8 @@ public class PlayerController : MonoBehaviour
                 break;
         }
         anim.SetTrigger("Eat");
-        // The button stays visible only while other food is still in range; this count includes
-        // the food just eaten.
-        btn_eat_image.gameObject.SetActive(objectsToEat.Length>1);
+        // The button stays visible while any food is still in range, an endless source included.
+        btn_eat_image.gameObject.SetActive(linked_ojects.Any(x => x.interractale_type == InterractableType.Food));
     }
     void AllyFound(Ally ally)
     {
@@ -353,7 +355,7 @@ public class PlayerController : MonoBehaviour
         {
             MakeBaby(ally);
             StaticData.ally_info.ChildCount++;
-            // MakeBaby also calls AddToBreed, so each breeding counts twice in the statistic box.
+            // MakeBaby already showed the count from before this breeding; this shows the new one.
             statBox.AddToBreed();
         }
         btn_ally_image.gameObject.SetActive(false);

@@ -66,8 +66,8 @@ public class Radar : MonoBehaviour {
         }
         
 
-        // With no quest NPCs left, it returns here and every dot stays transparent.
-        if (questNPCes == null || questNPCes.Count == 0)
+        // Gone quest NPCs are dropped; spawned creatures are drawn even when none is left.
+        if (questNPCes == null)
             return;
         questNPCes.RemoveAll(nq => nq == null);
 
@@ -75,7 +75,7 @@ public class Radar : MonoBehaviour {
         int n1 = 2;
         foreach (NPCBehaviour n in npces) {
             if (n == null)
-                return;
+                continue;
 
             Vector3 vectorToTarget = n.transform.position - playerTransform.position;
             // 4950 is a squared distance, about 70 units. Red means damaging and aggressive,

@@ -597,12 +597,13 @@ public class TaskController : MonoBehaviour
             return;
         }
         var str = Mission.text;
-        var lines = str.Split('\n').ToList();
+        // Blank lines are skipped and task 0 is Survive, as in ParseMissions.
+        var lines = str.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
         foreach (var line in lines)
         {
             var desc = line;
             var index2 = lines.IndexOf(line);
-            tasks[index2].description = desc;
+            tasks[index2 + 1].description = desc;
         }
     }
 

@@ -58,7 +58,7 @@ public class TutorialController : MonoBehaviour
         steps.Add(new TutorialStep() { show_stick = true, message = messages[1], arrow_value = arrow_values[1], popup_position = popup_positions[0]});
         steps.Add(new TutorialStep() { message = messages[2], arrow_value = arrow_values[2], popup_position = popup_positions[0]});
         steps.Add(new TutorialStep() { message = messages[4], arrow_value = arrow_values[4], popup_position = popup_positions[0]});
-        steps.Add(new TutorialStep() { message = messages[5], arrow_value = arrow_values[6], popup_position = popup_positions[0]});
+        steps.Add(new TutorialStep() { message = messages[5], arrow_value = arrow_values[5], popup_position = popup_positions[0]});
         steps.Add(new TutorialStep() { message = messages[6], arrow_value = arrow_values[6], popup_position = popup_positions[0]});
         steps.Add(new TutorialStep() { message = messages[7], arrow_value = arrow_values[7], popup_position = popup_positions[0]});
         steps.Add(new TutorialStep() { message = messages[8], arrow_value = arrow_values[8], popup_position = popup_positions[0]});

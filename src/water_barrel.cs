@@ -15,7 +15,7 @@ public class water_barrel : MonoBehaviour
     }
     /// <summary>
     /// Hides the barrel and removes the "water" tag for time seconds so it cannot be found or
-    /// touched, then restores all three.
+    /// touched, then restores all three and marks it usable again.
     /// </summary>
     IEnumerator wait()
     {
@@ -30,6 +30,7 @@ public class water_barrel : MonoBehaviour
         mesh.enabled = true;
         col.enabled = true;
         this.tag = "water";
+        enable = true;
     }
 
 }

@@ -130,7 +130,9 @@ public class GameJobsTests
             play.Do("wait 20");
             play.SwimTo(-15, 5, 3);
             Assert.Equal("0.9", Play.Value(play.Do("show"), "Hunger bar"));
-            Assert.Equal("1", Play.Value(play.Do("tap Eat", "show"), "Hunger bar"));
+            var kelp = play.Do("tap Eat", "show");
+            Assert.Equal("1", Play.Value(kelp, "Hunger bar"));
+            Assert.Contains("[Eat]", kelp);
             play.SwimTo(15, 5, 3);
             Assert.Equal("0.8", Play.Value(play.Do("wait 2", "tap Dash", "show"), "Energy bar"));
             Assert.Equal("1", Play.Value(play.Do("tap Eat", "show"), "Energy bar"));

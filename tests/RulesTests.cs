@@ -61,6 +61,9 @@ public class RulesTests
         Assert.Equal("Point1", eat.point.name);
         Assert.Same(underwater.transform, tasks.tasks[2].point);
         Assert.Equal(0, tasks.tasks[3].TotalReq);
+        // The editor's description item writes each line, blank lines skipped, to its own task.
+        tasks.ParseDescriptions();
+        Assert.Equal(new[] { "[0] Survive!", "Eat,Tuna x3,Point1", "Reach,2,Point3", "Kill,Shark,Point3" }, tasks.tasks.Select(t => t.description));
         // A copy counts down its own key pairs, not the template's, and a zone needs a point and a radius.
         var copy = eat.Copy();
         copy.task_keys_values[0].value--;
@@ -103,6 +106,11 @@ public class RulesTests
         var water = barrel.AddComponent<water_barrel>();
         water.time = 1;
         water.Use();
+        var dancer = new GameObject("Dancer").AddComponent<NPCDance>();
+        dancer.target = new GameObject("Partner").transform;
+        dancer.target.position = new Vector3(0, 0, 10);
+        dancer.speed = 5;
+        dancer.rotation_speed = 2;
         Engine.Frame();
         Assert.Equal(new Vector3(2, 0, 4), center.transform.position);
         Assert.Equal("Untagged", barrel.tag);
@@ -111,19 +119,46 @@ public class RulesTests
         Assert.Equal(20, food.transform.localPosition.y);
         Assert.Equal("water", barrel.tag);
         Assert.True(barrel.GetComponent<MeshRenderer>().enabled);
+        Assert.True(water.enable);
+        Assert.InRange(dancer.transform.position.z, 5.5f, 6.5f);
         Assert.Empty(Debug.Errors);
         Engine.Reset();
+    }
+
+    /// <summary>Builds the Game scene in this process for a player past the tutorial, as the start
+    /// would, with whatever the scene should hold besides.</summary>
+    static void LoadGame(int mission = 1, System.Action besides = null)
+    {
+        PlayerPrefs.Open(Play.NewPlayer());
+        PlayerPrefs.SetInt("TutorialCompleted", 1);
+        StaticData.Init();
+        StaticData.MissionLevel = mission;
+        Engine.Reset();
+        Engine.RegisterScene("Game", () => { GameScene.Build(); besides?.Invoke(); });
+        Engine.LoadScene("Game");
+        Engine.Frame();
+    }
+
+    static void Tap(string name) { Object.FindObjectsOfType<UnityEngine.UI.Button>().Single(b => b.name == name).Press(); }
+
+    static GameObject Snack(string name, Transform parent, FoodType type, StatValuePair value = null)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        go.AddComponent<SphereCollider>().isTrigger = true;
+        var food = go.AddComponent<Food>();
+        food.task_keys = new[] { name };
+        food.enable_to_eat = true;
+        food.values = value == null ? new StatValuePair[0] : new[] { value };
+        Kit.Set(food, "type_of_food", type);
+        Kit.Set(food, "obj_interractable_type", InterractableType.Food);
+        return go;
     }
 
     [Fact]
     public void AnAggressiveCreatureStartedByAQuestItemFightsInItsRangeOnly()
     {
-        PlayerPrefs.Open(Play.NewPlayer());
-        PlayerPrefs.SetInt("TutorialCompleted", 1);
-        Engine.Reset();
-        Engine.RegisterScene("Game", GameScene.Build);
-        Engine.LoadScene("Game");
-        Engine.Frame();
+        LoadGame();
         var go = new GameObject("Shark");
         go.SetActive(false);
         go.transform.position = new Vector3(0, -5, 12);
@@ -193,6 +228,99 @@ public class RulesTests
         new GameObject("Task").AddComponent<TaskController>().EndAllQuests();
         Assert.False(show.list[0].activeSelf);
         Assert.False(show.gameObject.activeSelf);
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void ACreatureRollsItsStateOncePerTimerAndChasesAgainWhenReusedAfterALungeCutShort()
+    {
+        LoadGame();
+        UnityEngine.Random.InitState(3);
+        var tuna = BotController.Instance.Spawn("Tuna");
+        var go = tuna.gameObject;
+        go.transform.position = new Vector3(0, -5, 30);
+        tuna.mobility = 0.002f;
+        tuna.min_state_time = tuna.max_state_time = 1;
+        tuna.Init();
+        // Twelve rolls at a chance of 0.002 each: it stays idle.
+        for (int i = 0; i < 600; i++) Engine.Frame();
+        Assert.Equal(NPCBehaviour.States.Idle, tuna.state);
+        // Killed in the middle of its lunge, then reused from the pool and hit: it swims at the player.
+        tuna.Attack();
+        Engine.Frame();
+        tuna.TakeDamage(tuna.max_hp);
+        tuna.Init();
+        tuna.TakeDamage(1);
+        var player = PlayerController.Instance.transform;
+        float far = Vector3.Distance(go.transform.position, player.position);
+        for (int i = 0; i < 50; i++) Engine.Frame();
+        Assert.True(Vector3.Distance(go.transform.position, player.position) < far - 4);
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void PlainFoodFromTheSpawnerIsEatenAndCulledAndTheRadarDrawsTheRest()
+    {
+        UnityEngine.Random.InitState(5);
+        LoadGame(0, () =>
+        {
+            // A plain food category in the pool; no quest creatures for the radar, nor quest givers.
+            Snack("Snack", Kit.Go("Snack", GameObject.Find("Pool").transform).transform, FoodType.FoodSingle).SetActive(false);
+            GameObject.Find("Bots").GetComponent<BotController>().keys = new[] { "Snack", "Tuna" };
+            GameObject.Find("QuestBots").SetActive(false);
+            GameObject.Find("QuestGivers").SetActive(false);
+        });
+        var radar = Object.FindObjectOfType<Radar>();
+        System.Func<int> dots = () => radar.radarObjects.Skip(2).Count(i => i.color.a > 0);
+        for (int i = 0; i < 500; i++) Engine.Frame();
+        var spawned = BotController.Instance.GetSpawnedObjects();
+        Assert.Contains(null, spawned);
+        Assert.Equal(spawned.Count(n => n != null), dots());
+        var snack = GameObject.Find("Pool/Snack").transform.GetChild(1).gameObject;
+        PlayerController.Instance.transform.position = snack.transform.position;
+        Engine.Frame();
+        Tap("Eat");
+        Assert.False(snack.activeSelf);
+        Tap("North");
+        for (int i = 0; i < 500; i++) Engine.Frame();
+        var player = PlayerController.Instance.transform.position;
+        spawned = BotController.Instance.GetSpawnedObjects();
+        Assert.NotEmpty(spawned);
+        Assert.All(spawned.Where(n => n != null), n => Assert.InRange(Vector3.Distance(n.transform.position, player), 0, 80));
+        Assert.Equal(spawned.Count(n => n != null), dots());
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void SingleUseWaterIsDrunkOnce()
+    {
+        LoadGame();
+        var player = PlayerController.Instance;
+        Snack("Flask", null, FoodType.WaterSingle, new StatValuePair { type = StatType.energy, value = 20 }).transform.position = player.transform.position;
+        Engine.Frame();
+        player.Stats[StatType.energy] = 50;
+        player.Eat();
+        player.Eat();
+        Assert.Equal(70, player.Stats[StatType.energy]);
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void PlayDaysCountOnceAfterTheAchievementsAreSwitchedOffAndOn()
+    {
+        PlayerPrefs.Open(Play.NewPlayer());
+        Engine.Reset();
+        Engine.RegisterScene("Menu", MenuScene.Build);
+        Engine.LoadScene("Menu");
+        Engine.Frame();
+        var days = Singleton<GameDataContainer>.Instance.achievements.achievements.OfType<PlayTimeAchievement>().Single();
+        Kit.Set(days, "requireActionCount", 3);
+        var controller = GameObject.Find("AchievementController");
+        controller.SetActive(false);
+        controller.SetActive(true);
+        PlayerPrefs.SetInt("CheckDailyRewardDays", 7);
+        VALRABEX.Plugins.DailyReward.DailyRewardScript.instance.CheckDailyReward();
+        Assert.Equal(1, days.info.Value);
         Engine.Reset();
     }
 }
