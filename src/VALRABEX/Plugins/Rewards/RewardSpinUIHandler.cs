@@ -99,7 +99,10 @@ namespace VALRABEX.Plugins.Rewards
             spinBtn.interactable = false;
 
             // Subscribed only for this one video and removed in SpinCompleted or OnCloseClick, so
-            // other rewarded videos do not spin the wheel.
+            // other rewarded videos do not spin the wheel. Removed first too: a video left unfinished
+            // reopens the panel still subscribed.
+            GMHZ_Show.IncentivizedComplited -= ActivateSpin;
+            GMHZ_Show.IncentivizedIncomplited -= InitSpin;
             GMHZ_Show.IncentivizedComplited += ActivateSpin;
             GMHZ_Show.IncentivizedIncomplited += InitSpin;
             GMHZ_Show.Instance.ShowIncentivized();
