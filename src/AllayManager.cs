@@ -20,9 +20,9 @@ public class AllayManager : MonoBehaviour {
     IEnumerator death()
     {
         yield return new WaitForSeconds(1.3f);
-        foreach (GameObject tt in allys)
+        foreach (GameObject ally in allys)
         {
-            tt.transform.position = StartPos.position;
+            ally.transform.position = StartPos.position;
         }
     }
 }

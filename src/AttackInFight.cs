@@ -24,7 +24,7 @@ public class AttackInFight : MonoBehaviour
         for(int i = 0; i < GO.Count; i++)
         {
             // Each listed object needs a Rigidbody, and one coroutine runs per object.
-            StartCoroutine(transformAttack2(GO[i].GetComponent<Rigidbody>(), GO[i].GetComponent<Transform>()));
+            StartCoroutine(transformAttack(GO[i].GetComponent<Rigidbody>(), GO[i].GetComponent<Transform>()));
         }
             
     }
@@ -32,7 +32,7 @@ public class AttackInFight : MonoBehaviour
     /// Moves forward then backward: the factor timer - 1.75 is positive in the first half of the
     /// 3.5 s and negative in the second.
     /// </summary>
-    private IEnumerator transformAttack2(Rigidbody rb, Transform trans)
+    private IEnumerator transformAttack(Rigidbody rb, Transform trans)
     {
         Transform origPos = transform;
         float stepDist = 20f;

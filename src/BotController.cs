@@ -36,7 +36,7 @@ public class BotController : MonoBehaviour {
 
 	Transform player;
 
-    const float _aux_height = 400f;
+    const float raycast_height = 400f;
 
     public List<NPCBehaviour > GetSpawnedObjects()
     {
@@ -118,11 +118,11 @@ public class BotController : MonoBehaviour {
 		
 		// Picks the living NPC with this key closest to the player among the protected ones, or
 		// spawns one if none matches.
-		NPCBehaviour var =  GetNPCWithNeededKey (key).Find (NPC => isMinDistanceWithPlayer(NPC , key));
-		if (var == null) {
-			var = Spawn (key, DoNotDestroy);
+		NPCBehaviour npc =  GetNPCWithNeededKey (key).Find (NPC => isMinDistanceWithPlayer(NPC , key));
+		if (npc == null) {
+			npc = Spawn (key, DoNotDestroy);
 		}
-		return var;
+		return npc;
 	}
 
 
@@ -333,7 +333,7 @@ public class BotController : MonoBehaviour {
 				}
 			}
 
-			var originPos = new Vector3 (circle.x, _aux_height, circle.y) + player.position;
+			var originPos = new Vector3 (circle.x, raycast_height, circle.y) + player.position;
 
 			Ray ray_1 = new Ray (originPos, -Vector3.up);
 			Physics.Raycast (ray_1 , out hit_1 , 800 , layer_mask);

@@ -36,7 +36,7 @@ public class FightBtwNPC : MonoBehaviour {
             {
 
                 listAttack[i].GetComponent<NPCBehaviour>().anim.Play("Attack");
-                StartCoroutine(transformAttack3(listAttack[i].GetComponent<Rigidbody>(), listAttack[i].GetComponent<Transform>()));
+                StartCoroutine(transformAttack(listAttack[i].GetComponent<Rigidbody>(), listAttack[i].GetComponent<Transform>()));
             }
 
 
@@ -44,7 +44,7 @@ public class FightBtwNPC : MonoBehaviour {
             {
 
                 listDefend[i].GetComponent<NPCBehaviour>().anim.Play("Attack");
-                StartCoroutine(transformAttack3(listDefend[i].GetComponent<Rigidbody>(), listDefend[i].GetComponent<Transform>()));
+                StartCoroutine(transformAttack(listDefend[i].GetComponent<Rigidbody>(), listDefend[i].GetComponent<Transform>()));
             }
             
         }
@@ -52,7 +52,7 @@ public class FightBtwNPC : MonoBehaviour {
 
 
 
-    System.Collections.IEnumerator transformAttack3(Rigidbody rb, Transform trans)
+    System.Collections.IEnumerator transformAttack(Rigidbody rb, Transform trans)
     {
         float stepDist = 20;
         float maxTimer = 1;

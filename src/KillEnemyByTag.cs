@@ -14,7 +14,7 @@ public class KillEnemyByTag : MonoBehaviour {
         Orca
     }
     NPCText type;
-    int rand;
+    int count;
 
     public GameObject gameParent;
     
@@ -29,15 +29,15 @@ public class KillEnemyByTag : MonoBehaviour {
     private void OnEnable() {
         if (gameParent.active == true)
         {
-            // Random.Range with ints excludes the upper bound: rand is 1 or 2 and type is any of
+            // Random.Range with ints excludes the upper bound: count is 1 or 2 and type is any of
             // the first eight entries, never Orca.
-            rand = Random.Range(1, 3);
+            count = Random.Range(1, 3);
             type = (NPCText)Random.Range(0, 8);
             // Overwrites the first key and count of the current task with the randomly chosen
             // target.
-            TaskController.Instance.checkThisShit = true;
+            TaskController.Instance.pointAtFoundNPC = true;
             TaskController.Instance.current_task.task_keys_values[0].task_key = type.ToString();
-            TaskController.Instance.current_task.task_keys_values[0].value = rand;
+            TaskController.Instance.current_task.task_keys_values[0].value = count;
         }
     }
 
@@ -45,6 +45,6 @@ public class KillEnemyByTag : MonoBehaviour {
     {
         gameParent.SetActive(false);
         // Writes into task 41 by fixed index, so the tasks list must hold at least 42 entries.
-        TaskController.Instance.tasks[41].task_keys_values[0].value = rand;
+        TaskController.Instance.tasks[41].task_keys_values[0].value = count;
     }
 }

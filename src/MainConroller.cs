@@ -29,12 +29,12 @@ public class MainConroller : MonoBehaviour
     {
         
     }
-    static MainConroller instasne = null;
+    static MainConroller instance = null;
     public static MainConroller Instance {
         get { 
-            if (instasne == null)
-                instasne = FindObjectOfType<MainConroller>();
-            return instasne; }
+            if (instance == null)
+                instance = FindObjectOfType<MainConroller>();
+            return instance; }
     }
     public void Awake()
     {
@@ -103,9 +103,9 @@ public class MainConroller : MonoBehaviour
     {
         // Level is captured before adding gold because AddGold may raise PlayerLevel; comparing
         // afterwards detects a level up.
-        int LVL = StaticData.PlayerLevel;
+        int level_before = StaticData.PlayerLevel;
         StaticData.AddGold(sender.reward);
-        if (StaticData.PlayerLevel > LVL)
+        if (StaticData.PlayerLevel > level_before)
         {
             if (LevelUp != null)
                 LevelUp();

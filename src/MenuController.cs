@@ -54,10 +54,10 @@ public class MenuController : MonoBehaviour
         GLG_Block.name = "Block_1";
 
         Vector2 newSize = Levels.GetComponent<RectTransform>().sizeDelta;
-        GridLayoutGroup CR = Levels.GetComponent<GridLayoutGroup>();
-        Spacing = CR.spacing.x;
-        CR.padding.left = (int)Spacing / 2;
-        CR.padding.right = (int)Spacing / 2;
+        GridLayoutGroup grid = Levels.GetComponent<GridLayoutGroup>();
+        Spacing = grid.spacing.x;
+        grid.padding.left = (int)Spacing / 2;
+        grid.padding.right = (int)Spacing / 2;
 
         // Width holds one page per group plus one; e.g. 30 levels, 15 per group gives 3 pages, one
         // more than filled when the count divides evenly.

@@ -28,15 +28,15 @@ public class MissionaPoints : MonoBehaviour {
 		points = new List<Transform>();
 		for (int i = 0; i < transform.childCount; i++)
 		{
-			Transform T = transform.GetChild(i);
+			Transform child = transform.GetChild(i);
 
 			string title = String.Empty;
 			// Takes the first run of digits in the name, e.g. "Point12" gives "12"; a name with no
 			// digits gives an empty key, and two children with the same number make Add throw.
-			title = Regex.Match(T.name , @"[0-9]+").Value;
+			title = Regex.Match(child.name , @"[0-9]+").Value;
 
-			Points.Add(title, T);
-			points.Add(T);
+			Points.Add(title, child);
+			points.Add(child);
 		}
 		PrintDict();
 	}

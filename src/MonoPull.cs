@@ -10,33 +10,33 @@ public class MonoPull : MonoBehaviour
 {
     public static MonoPull Instance;
     private Dictionary<string, List<PullNode>> hash;
-    private Dictionary<string, GameObject> aux;
+    private Dictionary<string, GameObject> templates;
 
     public void Init() {
         Instance = this;
         hash = new Dictionary<string, List<PullNode>>();
-        aux = new Dictionary<string, GameObject>();
+        templates = new Dictionary<string, GameObject>();
 
         for (int i = 0; i < transform.childCount; i++) {
             var tr_category = transform.GetChild(i);
             hash.Add(tr_category.name, new List<PullNode>());
-            aux.Add(tr_category.name, tr_category.GetChild(0).gameObject);
+            templates.Add(tr_category.name, tr_category.GetChild(0).gameObject);
             for (int j = 1; j < tr_category.childCount; j++) {
                 hash[tr_category.name].Add(new PullNode { obj = tr_category.GetChild(j).gameObject });
             }
         }
     }
     public void InitForEditor() {
-        aux = new Dictionary<string, GameObject>();
+        templates = new Dictionary<string, GameObject>();
         for (int i = 0; i < transform.childCount; i++) {
             var tr_category = transform.GetChild(i);
-            aux.Add(tr_category.name, tr_category.GetChild(0).gameObject);
+            templates.Add(tr_category.name, tr_category.GetChild(0).gameObject);
         }
 
     }
 
     public GameObject Get(string key) {
-        return aux[key];
+        return templates[key];
     }
 
     public GameObject Pop(string key) {
@@ -69,8 +69,8 @@ public class MonoPull : MonoBehaviour
     }
 
     private PullNode Extend(string key) {
-        var obj = Instantiate(aux[key]);
-        obj.transform.SetParent(aux[key].transform.parent);
+        var obj = Instantiate(templates[key]);
+        obj.transform.SetParent(templates[key].transform.parent);
         var new_node = new PullNode {obj = obj};
         hash[key].Add(new_node);
         return new_node;

@@ -11,8 +11,8 @@ public class NPCBattle1 : MonoBehaviour
     public GameObject gameParent;
     public delegate void BattleTurn(NPCBehaviour winner, int side);
     private static NPCBattle1 instance;
-    public GameObject NPChell1;
-    public GameObject NPChell2;
+    public GameObject fighter1;
+    public GameObject fighter2;
 
     public BattleTurn battleProgress;
 
@@ -22,8 +22,8 @@ public class NPCBattle1 : MonoBehaviour
     public List<NPCBehaviour> side1;
     [SerializeField]
     public List<NPCBehaviour> side2;
-    public int a = 0;
-    public int b = 0;
+    public int index1 = 0;
+    public int index2 = 0;
     private bool inited;
 
     private bool PlayerIsNear;
@@ -55,21 +55,21 @@ public class NPCBattle1 : MonoBehaviour
                 winner.ToNPCBattleState1(c, this, side);
             
         };
-        // list1 and list2 must be non-empty; a and b are random indices into them.
-        a = UnityEngine.Random.Range(0, list1.Count);
-        b = UnityEngine.Random.Range(0, list2.Count);
+        // list1 and list2 must be non-empty; index1 and index2 are random indices into them.
+        index1 = UnityEngine.Random.Range(0, list1.Count);
+        index2 = UnityEngine.Random.Range(0, list2.Count);
         // The template is briefly activated so its copy is spawned active, then switched off
         // again.
-        list1[a].SetActive(true);
-        list2[b].SetActive(true);
-        NPChell1 = Instantiate(list1[a], list1[a].transform.position, list1[a].transform.rotation);
-        NPChell2 = Instantiate(list2[b], list2[b].transform.position, list2[b].transform.rotation);
+        list1[index1].SetActive(true);
+        list2[index2].SetActive(true);
+        fighter1 = Instantiate(list1[index1], list1[index1].transform.position, list1[index1].transform.rotation);
+        fighter2 = Instantiate(list2[index2], list2[index2].transform.position, list2[index2].transform.rotation);
         // Spawned copies join the sides, so side lists grow by one per enable unless EndQuest
         // clears them.
-        side1.Add(NPChell1.GetComponent<NPCBehaviour>());
-        side2.Add(NPChell2.GetComponent<NPCBehaviour>());
-        list1[a].SetActive(false);
-        list2[b].SetActive(false);
+        side1.Add(fighter1.GetComponent<NPCBehaviour>());
+        side2.Add(fighter2.GetComponent<NPCBehaviour>());
+        list1[index1].SetActive(false);
+        list2[index2].SetActive(false);
     }
 
     private void Update()
@@ -98,9 +98,9 @@ public class NPCBattle1 : MonoBehaviour
             item.ToNPCBattleState1(side2[Random.Range(0, side2.Count)], this, 1);
             item.OnDeath += obj =>
             {
-                // Each death raises checkThisShit2 on the task controller before the side is
+                // Each death raises battleFighterDied on the task controller before the side is
                 // checked.
-                TaskController.Instance.checkThisShit2 = true;
+                TaskController.Instance.battleFighterDied = true;
 
                 side1.Remove(obj);
                 if (side1.Count == 0)
@@ -113,7 +113,7 @@ public class NPCBattle1 : MonoBehaviour
             item.ToNPCBattleState1(side1[Random.Range(0, side1.Count)], this, 2);
             item.OnDeath += obj =>
             {
-                TaskController.Instance.checkThisShit2 = true;
+                TaskController.Instance.battleFighterDied = true;
 
                 side2.Remove(obj);
                 if (side2.Count == 0)
@@ -192,13 +192,13 @@ public class NPCBattle1 : MonoBehaviour
         side2.Clear();
         PlayerIsNear = false;
         inited = false;
-        if (Instance.NPChell1 != null)
+        if (Instance.fighter1 != null)
         {
-            Object.Destroy(Instance.NPChell1);
+            Object.Destroy(Instance.fighter1);
         }
-        if (Instance.NPChell2 != null)
+        if (Instance.fighter2 != null)
         {
-            Object.Destroy(Instance.NPChell2);
+            Object.Destroy(Instance.fighter2);
         }
     }
 }

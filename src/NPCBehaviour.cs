@@ -398,12 +398,12 @@ public class NPCBehaviour : Food {
                 trans.eulerAngles = new Vector3(trans.eulerAngles.x, trans.eulerAngles.y, (cur_rotation_time / rotation_time) * rotateOnDeath);
             }
         }
-        if (StaticData.MissionLevel == 0 && TaskController.Instance.checkThisShit2)
+        if (StaticData.MissionLevel == 0 && TaskController.Instance.battleFighterDied)
         {
-            if (NPCBattle1.Instance.NPChell1 != null)
-                Destroy(NPCBattle1.Instance.NPChell1);
-            if (NPCBattle1.Instance.NPChell2 != null)
-                Destroy(NPCBattle1.Instance.NPChell2);
+            if (NPCBattle1.Instance.fighter1 != null)
+                Destroy(NPCBattle1.Instance.fighter1);
+            if (NPCBattle1.Instance.fighter2 != null)
+                Destroy(NPCBattle1.Instance.fighter2);
         }
         // Checked every frame. OnDestroy is raised, and the body frozen, only once this flag
         // becomes false.

@@ -14,16 +14,16 @@ public class QuestGiversControll : MonoBehaviour
     public int maxQuest;
 
 
-    private static QuestGiversControll instasne = null;
+    private static QuestGiversControll instance = null;
     public static QuestGiversControll Instance
     {
         get
         {
-            if (instasne == null)
+            if (instance == null)
             {
-                instasne = FindObjectOfType<QuestGiversControll>();
+                instance = FindObjectOfType<QuestGiversControll>();
             }
-            return instasne;
+            return instance;
         }
     }
 

@@ -24,7 +24,7 @@ public class Radar : MonoBehaviour {
     private Color calpha;
     private float x;
     private float y;
-    private float a;
+    private float playerYaw;
 
     private Image[] botColor;
 
@@ -44,8 +44,8 @@ public class Radar : MonoBehaviour {
 
     void Update () {
 
-        a = playerTransform.rotation.eulerAngles.y;
-        transform.rotation = Quaternion.Euler(0, 0, a);
+        playerYaw = playerTransform.rotation.eulerAngles.y;
+        transform.rotation = Quaternion.Euler(0, 0, playerYaw);
  
         // Every dot is cleared each frame, then the ones in use are recolored.
         for (int k = 2; k < botColor.Length; k++)
@@ -72,7 +72,7 @@ public class Radar : MonoBehaviour {
         questNPCes.RemoveAll(nq => nq == null);
 
         npces.AddRange(questNPCes);
-        int n1 = 2;
+        int dotIndex = 2;
         foreach (NPCBehaviour n in npces) {
             if (n == null)
                 continue;
@@ -86,30 +86,30 @@ public class Radar : MonoBehaviour {
                 {
                     if (n.agressive)
                     {
-                        botColor[n1].color = Color.red;
+                        botColor[dotIndex].color = Color.red;
                     }
                     else
                     {
-                        botColor[n1].color = Color.yellow;
+                        botColor[dotIndex].color = Color.yellow;
                     }
                 }
                 else
                 {
-                    botColor[n1].color = Color.green;
+                    botColor[dotIndex].color = Color.green;
                 }
 
             }
             else
             {
-                botColor[n1].color = calpha;
+                botColor[dotIndex].color = calpha;
             }
 
 
 
-            a = playerTransform.rotation.eulerAngles.y;
+            playerYaw = playerTransform.rotation.eulerAngles.y;
             // Dots use the raw world x/z offset, unscaled.
-            radarObjects[n1].transform.localPosition = new Vector3(vectorToTarget.x, vectorToTarget.z, 0);
-            n1++;
+            radarObjects[dotIndex].transform.localPosition = new Vector3(vectorToTarget.x, vectorToTarget.z, 0);
+            dotIndex++;
         }
 
         if (AddedNpc != null)
@@ -119,15 +119,15 @@ public class Radar : MonoBehaviour {
               Vector3 vectorToTarget = n.position - playerTransform.position;
               if ((vectorToTarget).sqrMagnitude < 4950f)
               {
-                  botColor[n1].color = Color.green;
+                  botColor[dotIndex].color = Color.green;
               }
               else
               {
-                  botColor[n1].color = calpha;
+                  botColor[dotIndex].color = calpha;
               }
-              a = playerTransform.rotation.eulerAngles.y;
-              radarObjects[n1].transform.localPosition = new Vector3(vectorToTarget.x, vectorToTarget.z, 0);
-              n1++;
+              playerYaw = playerTransform.rotation.eulerAngles.y;
+              radarObjects[dotIndex].transform.localPosition = new Vector3(vectorToTarget.x, vectorToTarget.z, 0);
+              dotIndex++;
           }
         }
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class RandomObjectsToKill : MonoBehaviour 
 {
-    int rnd1;
+    int chosen;
     public GameObject gameParent;
     public List<GameObject> list = new List<GameObject>();
     private Task task;
@@ -30,9 +30,9 @@ public class RandomObjectsToKill : MonoBehaviour
         {
             task = TaskController.Instance.current_task;
             // One target is picked at random; the list must not be empty or indexing throws.
-            rnd1 = UnityEngine.Random.Range(0, list.Count);
-            list[rnd1].SetActive(true);
-            task.point = list[rnd1].transform;
+            chosen = UnityEngine.Random.Range(0, list.Count);
+            list[chosen].SetActive(true);
+            task.point = list[chosen].transform;
             // The kill target uses a tighter 10-unit radius than the reach quests.
             task.radius = 10;
         }
@@ -41,6 +41,6 @@ public class RandomObjectsToKill : MonoBehaviour
     public void EndQuest()
     {
         gameParent.SetActive(false);
-        list[rnd1].SetActive(false);
+        list[chosen].SetActive(false);
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class RandomObjectsToReach : MonoBehaviour 
 {
-    int rnd1;
+    int chosen;
     public GameObject gameParent;
     public List<GameObject> list = new List<GameObject>();
     private Task task;
@@ -27,9 +27,9 @@ public class RandomObjectsToReach : MonoBehaviour
         {
             task = TaskController.Instance.current_task;
             // A random target becomes the quest point, with a 20-unit arrival radius.
-            rnd1 = UnityEngine.Random.Range(0, list.Count);
-            list[rnd1].SetActive(true);
-            task.point = list[rnd1].transform;
+            chosen = UnityEngine.Random.Range(0, list.Count);
+            list[chosen].SetActive(true);
+            task.point = list[chosen].transform;
             task.radius = 20;
         }
     }
@@ -40,6 +40,6 @@ public class RandomObjectsToReach : MonoBehaviour
     public void EndQuest()
     {
         gameParent.SetActive(false);
-        list[rnd1].SetActive(false);
+        list[chosen].SetActive(false);
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class RandomObjectsToShow : MonoBehaviour 
 {
-    int rnd1;
+    int chosen;
     public GameObject gameParent;
     public List<GameObject> list = new List<GameObject>();
     private Task task;
@@ -30,9 +30,9 @@ public class RandomObjectsToShow : MonoBehaviour
         if (gameParent.active)
         {
             task = TaskController.Instance.current_task;
-            rnd1 = UnityEngine.Random.Range(0, list.Count);
-            list[rnd1].SetActive(true);
-            task.point = list[rnd1].transform;
+            chosen = UnityEngine.Random.Range(0, list.Count);
+            list[chosen].SetActive(true);
+            task.point = list[chosen].transform;
             task.radius = 20;
 
             // The extra object is placed 5 units above and 10 units behind the player along world
@@ -45,7 +45,7 @@ public class RandomObjectsToShow : MonoBehaviour
     public void EndQuest()
     {
         gameParent.SetActive(false);
-        list[rnd1].SetActive(false);
+        list[chosen].SetActive(false);
         gameObject.SetActive(false);
     }
 }

@@ -7,8 +7,8 @@ public class RandomUnitInRandomPlace : MonoBehaviour
     public GameObject parent;
     public List<GameObject> animals = new List<GameObject>();
     public List<GameObject> places = new List<GameObject>();
-    int random_1;
-    int random_2;
+    int animal_index;
+    int place_index;
     private Task task;
 
     private static RandomUnitInRandomPlace instance;
@@ -29,28 +29,27 @@ public class RandomUnitInRandomPlace : MonoBehaviour
         if (parent.active)
         {
             task = TaskController.Instance.current_task;
-            // The flag is cleared before the task is rewritten, so that other code does not check
-            // the task while it is only half set up.
-            TaskController.Instance.checkThisShit = false;
-            random_1 = UnityEngine.Random.Range(0, animals.Count);
-            random_2 = UnityEngine.Random.Range(0, places.Count);
+            // The task points at the chosen place, not at a creature found for its key.
+            TaskController.Instance.pointAtFoundNPC = false;
+            animal_index = UnityEngine.Random.Range(0, animals.Count);
+            place_index = UnityEngine.Random.Range(0, places.Count);
             // The task key is the npc_type name of the chosen animal, and the target count is one.
-            task.task_keys_values[0].task_key = animals[random_1].GetComponent<NPCBehaviour>().npc_type.ToString();
+            task.task_keys_values[0].task_key = animals[animal_index].GetComponent<NPCBehaviour>().npc_type.ToString();
             task.task_keys_values[0].value =1;
-            task.point = places[random_2].transform;
+            task.point = places[place_index].transform;
             // The animal is moved onto the chosen place before it is activated, so it appears
             // there directly.
-            animals[random_1].transform.position = task.point.position;
-            animals[random_1].SetActive(true);
-            places[random_2].SetActive(true);
+            animals[animal_index].transform.position = task.point.position;
+            animals[animal_index].SetActive(true);
+            places[place_index].SetActive(true);
         }
     }
 
     public void EndQuest()
     {
         parent.SetActive(false);
-        animals[random_1].SetActive(false);
-        places[random_2].SetActive(false);
+        animals[animal_index].SetActive(false);
+        places[place_index].SetActive(false);
         // Sets the first key of task 42 back to one.
         TaskController.Instance.tasks[42].task_keys_values[0].value =1;
     }

@@ -35,8 +35,8 @@ public class TaskController : MonoBehaviour
         }
     }
     public MissionaPoints MP;
-    public bool checkThisShit = true;
-    public bool checkThisShit2 = false;
+    public bool pointAtFoundNPC = true;
+    public bool battleFighterDied = false;
     Vector3 tmpVect3;
     /// <summary>
     /// Sum of all target counts when the task was set; progress is shown as total_req minus what is
@@ -112,8 +112,8 @@ public class TaskController : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        checkThisShit = true;
-        checkThisShit2 = false;
+        pointAtFoundNPC = true;
+        battleFighterDied = false;
         BotController.Instance.OnDeath += (obj) =>
       {
 
@@ -281,25 +281,25 @@ public class TaskController : MonoBehaviour
         {
             if (current_task.action_req == TaskAction.Eat || current_task.action_req == TaskAction.Kill)
             {
-                var npc2 = MainConroller.Instance.spawn_controller.FindWithKey(task_kv.task_key, true);
-                if (npc2)
+                var npc = MainConroller.Instance.spawn_controller.FindWithKey(task_kv.task_key, true);
+                if (npc)
                 {
-                    if (StaticData.MissionLevel == 0 && checkThisShit)         //0ckeck this shit for the first time.
+                    if (StaticData.MissionLevel == 0 && pointAtFoundNPC)
                     {
-                        Current_task.point = npc2.transform;
-                        Current_task.radius = npc2.InteractableTrigger.radius;
+                        Current_task.point = npc.transform;
+                        Current_task.radius = npc.InteractableTrigger.radius;
                     }
                     if(StaticData.MissionLevel == 1 || StaticData.MissionLevel == 7)
                     {
-                        Current_task.point = npc2.transform;
-                        Current_task.radius = npc2.InteractableTrigger.radius;
+                        Current_task.point = npc.transform;
+                        Current_task.radius = npc.InteractableTrigger.radius;
                     }
                     // These two assignments are no-ops; on other levels the task keeps its
                     // serialized point and radius.
                     Current_task.point = current_task.point;
                     Current_task.radius = current_task.radius;
                     
-                    npc2.DotReturnPullWhileNotEated = true;
+                    npc.DotReturnPullWhileNotEated = true;
                 }
             }
             if(current_task.action_req == TaskAction.Save)
@@ -336,9 +336,9 @@ public class TaskController : MonoBehaviour
         }
         if(current_task.startPoint!=null)
         {
-            var go = MainConroller.Instance.player.gameObject.transform;
-            go.position = current_task.startPoint.position;
-            go.rotation = current_task.startPoint.rotation;
+            var player = MainConroller.Instance.player.transform;
+            player.position = current_task.startPoint.position;
+            player.rotation = current_task.startPoint.rotation;
         }
         MainConroller.Instance.popup.Show(current_task.description);
 
@@ -529,9 +529,9 @@ public class TaskController : MonoBehaviour
     }
 
 
-    public void setCheckTS(bool var)
+    public void setPointAtFoundNPC(bool value)
     {
-        checkThisShit = var;
+        pointAtFoundNPC = value;
     }
 
     public TextAsset Mission;
@@ -549,13 +549,13 @@ public class TaskController : MonoBehaviour
         tasks = new List<Task>();
         tasks.Add(new Task("[0] Survive!", TaskAction.Kill , null, null));
         int i = 1;
-        foreach (var str2 in lines)
+        foreach (var line in lines)
         {
-            if (string.IsNullOrEmpty(str2))
+            if (string.IsNullOrEmpty(line))
             {
                 continue;
             }
-            var parts = str2.Split(',');// 2,1,1,Eated
+            var parts = line.Split(',');// 2,1,1,Eated
             var description = string.Format("[{0}] {1} {2} {3}", i,  parts[0], parts[1], parts[2]);
             var act_str = parts[0];
             // Enum.Parse throws when the action text matches no TaskAction name.
@@ -564,7 +564,7 @@ public class TaskController : MonoBehaviour
             Transform point = MP[target_str];
 
             // IndexOf finds the first equal line, so duplicate lines share one index.
-            if (Array.IndexOf(lines,str2) + 1 == 2)
+            if (Array.IndexOf(lines,line) + 1 == 2)
             {
                 point = GameObject.Find("UnderWaterPoint").transform;
             }

@@ -76,18 +76,18 @@ public class UpgradeBox : MonoBehaviour
     public void IncreaseStat(int s_type)
     {
         // s_type comes as an int from the UI button and must match a StatType value.
-        StatType upgrade_strore = (StatType)s_type;
+        StatType stat = (StatType)s_type;
         // With too little gold nothing changes and nothing is shown.
-        if(StaticData.GoldCurrent < StaticData.GetUpgradePrice(upgrade_strore))
+        if(StaticData.GoldCurrent < StaticData.GetUpgradePrice(stat))
         {
             return;
         }
 
         // Gold is taken off before the level rises, so the price charged is the price at the
         // current level.
-        StaticData.GoldCurrent -= StaticData.GetUpgradePrice(upgrade_strore);
-        StaticData.StatLevels[upgrade_strore]++;
-        PlayerController.Instance.StatIncreased(upgrade_strore);
+        StaticData.GoldCurrent -= StaticData.GetUpgradePrice(stat);
+        StaticData.StatLevels[stat]++;
+        PlayerController.Instance.StatIncreased(stat);
         StaticData.Save();
         Show();
     }

@@ -18,7 +18,7 @@ public class allyScript : MonoBehaviour {
     public Texture[] horseTexture;
     public SkinnedMeshRenderer mat;
     public string[] stayAnims;
-    public bool iFuckedWithYou;
+    public bool bred;
     public bool iAmYourChild;
     public GameObject plane;
 	// Use this for initialization
@@ -42,10 +42,10 @@ public class allyScript : MonoBehaviour {
                     break;
                 }
         }
-        // iAmYourChild forces iFuckedWithYou on and resets scale to 1.
+        // iAmYourChild forces bred on and resets scale to 1.
         if (iAmYourChild)
         {
-            iFuckedWithYou = true;
+            bred = true;
             transform.localScale = new Vector3(1,1,1);
             
         }

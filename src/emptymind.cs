@@ -6,6 +6,6 @@ public class emptymind : MonoBehaviour
     private void Start()
     {
         // Runs once when this object starts.
-        TaskController.Instance.setCheckTS(false);
+        TaskController.Instance.setPointAtFoundNPC(false);
     }
 }
