@@ -64,8 +64,7 @@ public class AllyController : MonoBehaviour {
 
 
 		// A value that is not a number makes int.Parse throw.
-		int[] monstersID =  monstersFromString.Select(s => int.Parse(s)).ToArray();
-		return monstersID;
+		return monstersFromString.Select(s => int.Parse(s)).ToArray();
 	}
 
 	void SaveTamedAlliedID()

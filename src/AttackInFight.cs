@@ -34,7 +34,6 @@ public class AttackInFight : MonoBehaviour
     /// </summary>
     private IEnumerator transformAttack(Rigidbody rb, Transform trans)
     {
-        Transform origPos = transform;
         float stepDist = 20f;
         float maxTimer = 3.5f;
         float timer = maxTimer;

@@ -40,9 +40,7 @@ public class BotController : MonoBehaviour {
 
     public List<NPCBehaviour > GetSpawnedObjects()
     {
-        List<NPCBehaviour> ret_var = new List<NPCBehaviour>();
-        ret_var = objects_spawned.Select(i => i.NPC).ToList();
-        return ret_var;
+        return objects_spawned.Select(i => i.NPC).ToList();
     }
 
     public void Init()
@@ -128,7 +126,6 @@ public class BotController : MonoBehaviour {
 
 	bool isMinDistanceWithPlayer(NPCBehaviour npc , string key)
 	{
-		bool ret_var = false;
 		List<float> samples = new List<float> ();
 
 
@@ -143,10 +140,7 @@ public class BotController : MonoBehaviour {
 		// With no protected NPCs the sample list is empty, so the minimum is never equal to a real
 		// distance and nothing matches.
 		float minDistance = Mathf.Min (samples.ToArray());
-		ret_var = minDistance == Vector3.Distance (npc.transform.position, player.position);
-			
-
-		return ret_var;
+		return minDistance == Vector3.Distance (npc.transform.position, player.position);
 	}
 
 	public NPCBehaviour Spawn(string key , bool DoNotdestroy = false)
@@ -231,7 +225,6 @@ public class BotController : MonoBehaviour {
 
             if(food is NPCBehaviour)
             {
-				npc = (NPCBehaviour)food;
 				npc.OnDestroy += OnNPCDestroy;
                 npc.OnDeath += OnNPCDie;
             }
@@ -346,8 +339,7 @@ public class BotController : MonoBehaviour {
 
         // The height is random between the lower surface and the hit surface, so the spawn sits
         // inside that gap.
-        Vector3 retVar = new Vector3(hit_1.point.x, UnityEngine.Random.Range(hit_2.point.y, hit_1.point.y), hit_1.point.z);
-		return retVar;
+        return new Vector3(hit_1.point.x, UnityEngine.Random.Range(hit_2.point.y, hit_1.point.y), hit_1.point.z);
 	}
 
 	string GetRndObject()

@@ -60,11 +60,9 @@ public class CrossPromoBanner : MonoBehaviour {
 
 	IEnumerator ShowBanner(){
         
-		string platform = "Default";
-		platform = "android";
+		string platform = "android";
 		yield return new WaitForSeconds(delay>0?delay:0.15f);
-		string url = string.Empty;
-		url += string.Format(bannerServerURL, GetCompanyName(),platform);
+		string url = string.Format(bannerServerURL, GetCompanyName(),platform);
 		WWW wwwText = new WWW (url);
 		yield return wwwText;
 

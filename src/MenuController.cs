@@ -92,7 +92,6 @@ public class MenuController : MonoBehaviour
     public void Swipe(int dir)
     {
         Vector2 pos = Levels.anchoredPosition;
-        float cr_size = Levels.GetComponent<GridLayoutGroup>().cellSize.x;
         // Each swipe moves a fixed 1200 units; the -10 and -3500 limits decide which arrow buttons
         // stay enabled.
         float total_size = 1200f;

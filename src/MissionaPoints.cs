@@ -30,10 +30,9 @@ public class MissionaPoints : MonoBehaviour {
 		{
 			Transform child = transform.GetChild(i);
 
-			string title = String.Empty;
 			// Takes the first run of digits in the name, e.g. "Point12" gives "12"; a name with no
 			// digits gives an empty key, and two children with the same number make Add throw.
-			title = Regex.Match(child.name , @"[0-9]+").Value;
+			string title = Regex.Match(child.name , @"[0-9]+").Value;
 
 			Points.Add(title, child);
 			points.Add(child);

@@ -207,7 +207,6 @@ public class NPCBehaviour : Food {
     /// </summary>
     IEnumerator transformAttack()
     {
-        Transform origPos = transform;
         float stepDist = 20;
         float maxTimer = 0.5f;
         float timer = maxTimer;

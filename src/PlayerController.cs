@@ -202,7 +202,6 @@ public class PlayerController : MonoBehaviour
         // The energy price is paid at the first step of the coroutine, even before the jump motion
         // runs.
         stats[StatType.energy] -= jump_energy_price;
-        Vector3 tmp_vel = rb.velocity;
         jumping = true;
         float t = 0;
         Vector3 start_rotation = trans.eulerAngles;
@@ -438,7 +437,7 @@ public class PlayerController : MonoBehaviour
         float coeff;
         // Low energy slows movement, but never below 30%: 20 of 100 energy still gives a 0.3
         // factor.
-        coeff = Mathf.Clamp((float)stats[StatType.energy] / (float)stats.GetMaxValue(StatType.energy),0.3f,1);
+        coeff = Mathf.Clamp((float)stats[StatType.energy] / stats.GetMaxValue(StatType.energy),0.3f,1);
         motion_speed = 0;
         // Forward thrust is lost above the surface; the dash multiplier applies only when moving
         // forward.

@@ -461,11 +461,7 @@ public class TaskController : MonoBehaviour
     {
         get
         {
-            var terms = true;
-
-            // Comparing with terms (true) binds only to the z check, and && gives the same result
-            // either way.
-            return Mathf.Approximately(current_task.startPoint.position.x, transform.position.x) && Mathf.Approximately(current_task.startPoint.position.y, transform.position.y) && Mathf.Approximately(current_task.startPoint.position.z, transform.position.z) == terms;
+            return Mathf.Approximately(current_task.startPoint.position.x, transform.position.x) && Mathf.Approximately(current_task.startPoint.position.y, transform.position.y) && Mathf.Approximately(current_task.startPoint.position.z, transform.position.z);
         }
     }
 
@@ -601,9 +597,8 @@ public class TaskController : MonoBehaviour
         var lines = str.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
         foreach (var line in lines)
         {
-            var desc = line;
-            var index2 = lines.IndexOf(line);
-            tasks[index2 + 1].description = desc;
+            var index = lines.IndexOf(line);
+            tasks[index + 1].description = line;
         }
     }
 
@@ -715,8 +710,7 @@ public class Task
     public Task Copy()
     {
         var newTask_k_v = this.task_keys_values.Select(x => new TaskKeyValuePair(x)).ToList();
-        var t = new Task() { task_keys_values = newTask_k_v, action_req = action_req, radius = radius, point = point, startPoint = startPoint, description = this.description, reward = reward};
-        return t;
+        return new Task() { task_keys_values = newTask_k_v, action_req = action_req, radius = radius, point = point, startPoint = startPoint, description = this.description, reward = reward};
     }
 
     public int TotalReq
